@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+/// <summary>
+/// Declares no members of its own.
+/// </summary>
+public class CommonOnScreenControl : MonoBehaviour
+{
+}
