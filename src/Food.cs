@@ -34,7 +34,7 @@ public class Food : WorldObjectSpawner, IGoalObject {
     public void SetRandomMesh()
     {
         // Only standard food swaps meshes; other types keep their own.
-        if(FoodType != FoodManager.fType.StandardFood)
+        if(FoodType != FoodManager.fType.Standart)
         {
             return;
         }
@@ -150,7 +150,7 @@ public class Food : WorldObjectSpawner, IGoalObject {
 
                 effect.Play();
 
-                if (FoodType == FoodManager.fType.StandardFood)
+                if (FoodType == FoodManager.fType.Standart)
                 {
                     DelegatesManager.OnPlayerEatFood();
                 }
@@ -186,7 +186,7 @@ public class Food : WorldObjectSpawner, IGoalObject {
 
     private void RespawnOrHideFood()
     {
-        if (FoodType == FoodManager.fType.StandardFood)
+        if (FoodType == FoodManager.fType.Standart)
         {
             Spawn();
         }

@@ -1,7 +1,4 @@
 using System.Collections.Generic;
-using Store;
-using Store.Data;
-using Tweaker.Core;
 using UnityEngine;
 using Weapons;
 

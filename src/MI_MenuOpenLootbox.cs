@@ -278,10 +278,10 @@ public class MI_MenuOpenLootbox : MonoBehaviour, IMenu
 
 
 
-        data.TakeCardInOppenedLootbox();
+        UpdateCardInfo();
 
         AnimatorActionObject.AnimationShowCard();
-        UpdateCardInfo();
+        data.TakeCardInOppenedLootbox();
 
 
 

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using Helper;
+using static Helper;
+using eMode = GameMode.eGameMode;
 
 /// <summary>
 /// Store menu controller: routes drum selections to try-on, buy, equip or play actions, and opens

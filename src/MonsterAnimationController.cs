@@ -45,8 +45,8 @@ public class MonsterAnimationController : IMonsterAnimation, IAnimationControlle
     {
         animator.SetTrigger("isShooting");
 
-        // DNAGun maps to 0 and every other weapon type to 1.
-        if (type == WeaponsManager.eType.DNAGun)
+        // Gloves maps to 0 and every other weapon type to 1.
+        if (type == WeaponsManager.eType.Gloves)
         {
             animator.SetInteger("WeaponType", 0);
         }
@@ -63,7 +63,7 @@ public class MonsterAnimationController : IMonsterAnimation, IAnimationControlle
     {
         animator.SetTrigger("Hit");
 
-        if (type == WeaponsManager.eType.DNAGun)
+        if (type == WeaponsManager.eType.Gloves)
         {
             animator.SetInteger("WeaponType", 0);
         }

@@ -1,0 +1,10 @@
+namespace Satellites
+{
+    /// <summary>
+    /// Satellite kinds; (int) indexes PrefabsSatellites.PoolSatellitesData.
+    /// </summary>
+    public enum eType
+    {
+        Fish
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace StandartPhysics
+{
+    /// <summary>
+    /// An object that Motion can move.
+    /// </summary>
+    public interface IStandartPhysics
+    {
+        Transform GetTransform();
+        Rigidbody GetRigidbody();
+        float GetBasicSpeed();
+        float GetActualSpeed();
+    }
+}

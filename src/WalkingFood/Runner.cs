@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace WalkingFood
+{
+    /// <summary>
+    /// Walking food on objects tagged "Runner"; killed, it drops as monster remains.
+    /// </summary>
+    public class Runner : MonoBehaviour
+    {
+        public void OnDeath()
+        {
+            FoodManager.Link.SpawnMonsterRemains(transform.position, 0);
+            gameObject.SetActive(false);
+        }
+    }
+}

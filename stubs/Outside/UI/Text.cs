@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.UI.Text (uGUI): a label kept as a plain string.
+namespace UnityEngine.UI
+{
+    public class Text : MonoBehaviour
+    {
+        public string text = "";
+        public Color color = Color.white;
+        public int fontSize = 14;
+    }
+}
