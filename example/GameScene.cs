@@ -26,8 +26,8 @@ public static class GameScene
             var borders = new[] { (0f, h / 2, w, 1f), (0f, -h / 2, w, 1f), (w / 2, 0f, 1f, h), (-w / 2, 0f, 1f, h) };
             for (int i = 0; i < borders.Length; i++)
                 Box("Border" + i, map.transform, new Vector3(borders[i].Item1, 1, borders[i].Item2), new Vector3(borders[i].Item3, 2, borders[i].Item4), "LevelBorder");
-            for (int i = 0; i < 5; i++)
-                At(B.Obj("Spawn" + i, map.transform, "SpawnPoint"), -20 + 10 * i, 0, 26);
+            for (int i = 0; i < 10; i++)
+                At(B.Obj("Spawn" + i, map.transform, "SpawnPoint"), -45 + 10 * i, 0, 26);
         }
         B.New<MapManager>("MapManager", null, mm => mm.GameMap = maps);
 
@@ -46,8 +46,7 @@ public static class GameScene
             c.MainMaterial = new[] { B.Mat("Obstacle"), B.Mat("Obstacle_Transperent") };
             At(c.gameObject, 0, 20, 14);
         });
-        Box("Obstacle", null, new Vector3(0, 6, 20), new Vector3(60, 12, 2), "TransperentObstacle").gameObject
-            .Add<MeshRenderer>(r => r.materials = new[] { B.Mat("Obstacle") });
+        Box("Obstacle", null, new Vector3(0, 6, 20), new Vector3(110, 12, 2), "TransperentObstacle").Look("Obstacle");
 
         // Food: the standard food template, its meshes, the monster remains pool (Inspector's poolFood) and
         // the containers FoodManager finds by tag.
@@ -64,18 +63,16 @@ public static class GameScene
 
         // Traps, children of TrapsManager: the buff rock, the death ball, two cemetery zones.
         var traps = B.New<TrapsManager>("Traps", null).transform;
-        var rock = B.Obj("BuffRock", traps);
+        var rock = B.Obj("BuffRock", traps).Look("BuffRock");
         rock.Add<CapsuleCollider>(c => { c.radius = 1.5f; c.height = 3; });
-        rock.Add<MeshRenderer>(r => r.materials = new[] { B.Mat("BuffRock") });
         rock.Add<TrapBuffRock>();
         B.New<ParticleSystem>("Particle", rock.transform, null, "Trap_BuffRockParticle");
-        var ball = B.Obj("DeathBall", traps);
+        var ball = B.Obj("DeathBall", traps).Look("DeathBall");
         At(ball, 40, 1, 40);
         ball.Add<SphereCollider>(c => c.radius = 1);
-        ball.Add<MeshRenderer>(r => r.materials = new[] { B.Mat("DeathBall") });
         ball.Add<TrapDeathBall>(t => t._Direction = new Vector3(1, 0, 0.5f));
         for (int i = 0; i < 2; i++)
-            Box("Cemetery" + i, traps, new Vector3(-40 + 80 * i, 0, -40), new Vector3(12, 1, 12), null, true).gameObject.Add<TrapDebuffDamage>();
+            Box("Cemetery" + i, traps, new Vector3(-40 + 80 * i, 0, -40), new Vector3(12, 1, 12), null, true).Add<TrapDebuffDamage>();
 
         // Quest chain: three first platforms, four stage platforms, the arrow pointing at the current one.
         B.New<PlayerQuest>("Quest", null, q =>
@@ -96,9 +93,9 @@ public static class GameScene
 
         // Walking food, killed by the death ball.
         var walking = B.Obj("WalkingFood").transform;
-        Box("Slider", walking, new Vector3(-30, 0.5f, 10), Vector3.one, "Slider").gameObject.Add<WalkingFood.Slider>();
-        Box("Runner", walking, new Vector3(-20, 0.5f, 10), Vector3.one, "Runner").gameObject.Add<WalkingFood.Runner>();
-        Box("Beetle", walking, new Vector3(-10, 0.5f, 10), Vector3.one, "Beetle").gameObject.Add<WalkingFood.Beetle>();
+        Box("Slider", walking, new Vector3(-30, 0.5f, 10), Vector3.one, "Slider").Look("Slider").Add<WalkingFood.Slider>();
+        Box("Runner", walking, new Vector3(-20, 0.5f, 10), Vector3.one, "Runner").Look("Runner").Add<WalkingFood.Runner>();
+        Box("Beetle", walking, new Vector3(-10, 0.5f, 10), Vector3.one, "Beetle").Look("Beetle").Add<WalkingFood.Beetle>();
 
         // Effects replayed where needed: eating, and one per EffectsManager.eType.
         B.New<EffectsManager>("Effects", null, e =>
@@ -117,7 +114,7 @@ public static class GameScene
         var gm = gmObj.Add<GameManager>(g =>
         {
             g.EnemyPrefab = Enemy(prefabs);
-            g.WormPrefab = Box("Worm", prefabs, Vector3.zero, new Vector3(2, 4, 2), null, true).gameObject;
+            g.WormPrefab = Box("Worm", prefabs, Vector3.zero, new Vector3(2, 4, 2), null, true).Look("Worm");
             g.WormPrefab.Add<SandWorm>();
             g.EndRoundPanel = endPanel;
             g.txtEndRound = endText;
@@ -145,27 +142,35 @@ public static class GameScene
 
     static Food FoodObj(string name, Transform parent, FoodManager.fType type, int dna)
     {
-        var go = B.Obj(name, parent);
+        var go = B.Obj(name, parent).Look("Food_" + type);
         go.Add<SphereCollider>(c => { c.radius = 0.5f; c.isTrigger = true; });
-        go.Add<MeshFilter>(f => f.sharedMesh = B.Mesh("Food_" + type));
-        go.Add<MeshRenderer>();
         return go.Add<Food>(f => { f.FoodType = type; f.AddsDNA = dna; });
     }
 
     static GameObject Platform(string name, Transform parent)
     {
-        var c = Box(name, parent, new Vector3(0, 0.1f, 0), new Vector3(3, 0.2f, 3), "QuestPlatform", true);
-        c.gameObject.Add<SpriteRenderer>(r => r.sprite = B.Spr("QuestPlatform"));
-        c.gameObject.SetActive(false);
-        return c.gameObject;
+        var go = Box(name, parent, new Vector3(0, 0.1f, 0), new Vector3(3, 0.2f, 3), "QuestPlatform", true);
+        go.Add<SpriteRenderer>(r => r.sprite = B.Spr("QuestPlatform"));
+        go.SetActive(false);
+        return go;
     }
 
-    static BoxCollider Box(string name, Transform parent, Vector3 pos, Vector3 size, string tag = null, bool trigger = false)
+    // An object with a box collider (a trigger when asked) at a world position.
+    static GameObject Box(string name, Transform parent, Vector3 pos, Vector3 size, string tag = null, bool trigger = false)
     {
         var go = B.Obj(name, parent, tag);
         At(go, pos.x, pos.y, pos.z);
-        return go.Add<BoxCollider>(c => { c.size = size; c.isTrigger = trigger; });
+        go.Add<BoxCollider>(c => { c.size = size; c.isTrigger = trigger; });
+        return go;
     }
 
     static void At(GameObject go, float x, float y, float z) => go.transform.position = new Vector3(x, y, z);
+
+    // Placeholder art of a world object: a mesh and its material, both named after it.
+    static GameObject Look(this GameObject go, string name)
+    {
+        go.Add<MeshFilter>(f => f.sharedMesh = B.Mesh(name));
+        go.Add<MeshRenderer>(r => r.materials = new[] { B.Mat(name) });
+        return go;
+    }
 }

@@ -320,14 +320,12 @@ public static class MenuScene
         m.txtDNAcount = B.Text("DNA", go.transform, "0");
         m.txtLVLPointscount = B.Text("LVLPoints", go.transform, "0");
         set(m, box);
-        box.GetComponent<Animator>().Play("Idle");      // the default state
         return m;
     }
 
     static MI_MenuOpenLootbox OpenLootbox(Transform canvas, Camera cam)
     {
-        // States of AnimOpenLootbox; an event that starts the next clip sits on a resting state
-        // (Opened, CardShowed, CardHided), as the clip's next state would override it.
+        // States of AnimOpenLootbox, Idle first (the default state); the events sit on resting states.
         var c = new RuntimeAnimatorController().Trigger("Move", "Moving").Trigger("ShowCard", "ShowCard").Trigger("HideLootbox", "Hided")
             .Trigger("HideCardDNA", "HideCard").Trigger("HideCardLVLPoints", "HideCard").Trigger("HideCardSkinElement", "HideCard").Trigger("HideCardWeapon", "HideCard")
             .State("Idle", null, "OnStartMainIdleAnimation").State("Moving", "Opened").State("Opened", null, "OnLootboxStopMoving")
@@ -352,7 +350,7 @@ public static class MenuScene
 
     static MI_MenuOpenChest OpenChest(Transform canvas, Camera cam)
     {
-        var c = new RuntimeAnimatorController().Trigger("Open", "Opening").State("Opening", "Opened", "OnPrizeCardShowed")
+        var c = new RuntimeAnimatorController().Trigger("Open", "Opening").State("Idle", null).State("Opening", "Opened", "OnPrizeCardShowed")
             .Behaviour(new Shows { Child = "Card", States = new[] { "Opening", "Opened" } });
         return BoxMenu<MI_MenuOpenChest>("OpenChest", canvas, c, (m, b) =>
         {

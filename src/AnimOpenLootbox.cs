@@ -4,7 +4,7 @@ using UnityEngine;
 /// Loot-box animations of MI_MenuOpenLootbox. The Animation* methods start the clips by trigger;
 /// the On* methods are the clips' animation events and pass each step back to the menu
 /// (MI_Menu.Link.OpenLootbox), which decides what plays next.
-/// States (layer 0): Idle, Moving, ShowCard, CardShowed, HideCard, Hided.
+/// States read (layer 0): Idle (the default state), Moving, ShowCard, HideCard, Hided.
 /// </summary>
 public class AnimOpenLootbox : MonoBehaviour
 {
@@ -18,12 +18,6 @@ public class AnimOpenLootbox : MonoBehaviour
     void Awake()
     {
         animator = GetComponent<Animator>();
-    }
-
-    // Лутбокс показан (или перезапущен выключением/включением) - аниматор с состояния по умолчанию
-    void OnEnable()
-    {
-        animator.Play("Idle");
     }
 
     #region States
@@ -123,11 +117,6 @@ public class AnimOpenLootbox : MonoBehaviour
 
     public void OnStartMainIdleAnimation()
     {
-        // Idle входит на обоих слоях; после первого события меню уже закрыто, а спрятанному
-        // объекту события анимации не приходят
-        if (!gameObject.activeInHierarchy)
-            return;
-
         MI_Menu.Link.OpenLootbox.OnStartMainIdleAnimation();
     }
     #endregion

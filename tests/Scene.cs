@@ -10,8 +10,6 @@ public static class Scene
     public static void Open(string name = "Menu")
     {
         EngineHost.Reset();
-        AdNetwork.Ads.Reset();
-        Billing.Store.Reset();
         Program.RegisterScenes();
         EngineHost.LoadRemoteSettings(Program.RemoteFile());
         SceneManager.LoadScene(name);

@@ -36,6 +36,9 @@ public class Animator : Behaviour
 
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(cur.TryGetValue(layerIndex, out var s) ? s : "");
 
+    // Unity starts an enabled animator in its controller's default state: here the first one given.
+    void OnEnable() { if (ctl?.first != null) Enter(0, ctl.first); }
+
     void Enter(int layer, string state)
     {
         cur[layer] = state;
@@ -53,9 +56,12 @@ public class Animator : Behaviour
         {
             if (!due.TryGetValue(layer, out var f) || f >= EngineHost.frame) continue;
             due.Remove(layer);
-            if (!ctl.states.TryGetValue(cur[layer], out var st)) continue;
-            foreach (var e in st.events) SendMessage(e);
-            if (st.next != null) Enter(layer, st.next);
+            // The host's clips are those of the base layer; other layers only hold their state.
+            if (layer != 0 || !ctl.states.TryGetValue(cur[layer], out var st)) continue;
+            var entered = cur[layer];
+            foreach (var e in st.events) if (gameObject.activeInHierarchy) SendMessage(e);
+            // An event that started another state wins over the clip's follow-up.
+            if (st.next != null && cur[layer] == entered && !due.ContainsKey(layer)) Enter(layer, st.next);
         }
         if (smbs != null)
             foreach (var kv in cur.ToArray()) foreach (var b in smbs) b.OnStateMove(this, new AnimatorStateInfo(kv.Value), kv.Key);
@@ -69,7 +75,8 @@ public class RuntimeAnimatorController : Object
     internal readonly List<StateMachineBehaviour> behaviours = new();
 
     public RuntimeAnimatorController Trigger(string trigger, string state, int layer = 0) { triggers[trigger] = (state, layer); return this; }
-    public RuntimeAnimatorController State(string state, string next, params string[] events) { states[state] = (next, events); return this; }
+    internal string first;
+    public RuntimeAnimatorController State(string state, string next, params string[] events) { first ??= state; states[state] = (next, events); return this; }
     public RuntimeAnimatorController Behaviour(StateMachineBehaviour behaviour) { behaviours.Add(behaviour); return this; }
 }
 

@@ -59,6 +59,9 @@ public static class EngineHost
         }
     }
 
+    // The exceptions that game scripts threw in engine messages, as printed.
+    public static readonly List<string> Errors = new List<string>();
+
     public static void Reset()
     {
         PlayerPrefs.path = null;
@@ -69,10 +72,13 @@ public static class EngineHost
         RemoteSettings.Clear();
         Time.time = 0; Time.timeScale = 1; Time.deltaTime = Time.fixedDeltaTime = 0.02f;
         Application.OpenedURLs.Clear();
+        Errors.Clear();
         Application.isEditor = false;
         Input.Clear();
         SceneManager.active = default;
-        Firebase.Analytics.FirebaseAnalytics.Logged.Clear();
+        Firebase.Analytics.FirebaseAnalytics.Reset();
+        AdNetwork.Ads.Reset();
+        Billing.Store.Reset();
     }
 
     static bool Live(Component c) => c.awoken && !c.destroyed && c.go.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
@@ -95,18 +101,18 @@ public static class EngineHost
     static MethodInfo Method(Type t, string name)
     {
         if (methods.TryGetValue((t, name), out var m)) return m;
-        for (var x = t; m is null && x != typeof(MonoBehaviour); x = x.BaseType)
+        for (var x = t; m is null && x != null && x != typeof(MonoBehaviour); x = x.BaseType)
             m = x.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                 .FirstOrDefault(i => i.Name == name && i.GetParameters().Length <= 1);
         return methods[(t, name)] = m;
     }
     internal static bool Send(Component c, string msg, object arg = null)
     {
-        if (!(c is MonoBehaviour)) return false;
+        if (!(c is MonoBehaviour || c is Animator)) return false;
         var m = Method(c.GetType(), msg);
         if (m is null) return false;
         try { m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-        catch (Exception e) { Console.WriteLine("Exception in " + c.GetType().Name + "." + msg + ": " + (e is TargetInvocationException t ? t.InnerException : e)); }
+        catch (Exception e) { Errors.Add("Exception in " + c.GetType().Name + "." + msg + ": " + (e is TargetInvocationException t ? t.InnerException : e)); Console.WriteLine(Errors[^1]); }
         return true;
     }
     internal static void SendMessage(GameObject g, string msg, object arg)
