@@ -108,6 +108,9 @@ public static class GameScene
         var canvas = B.New<Canvas>("Canvas", null).transform;
         var endPanel = B.Obj("EndRound", canvas, null, false);
         var endText = B.Text("Message", endPanel.transform);
+        // The ability button: runs the player's selected ability.
+        var ability = B.Button("Ability", canvas, null, "ABILITY");
+        ability.onClick.AddListener(ability.gameObject.Add<AbilityButton>().ClickOnUseAbility);
 
         // Created last, so its Start (the round start) runs after everyone else's.
         var gmObj = B.Obj("GameManager");
@@ -151,6 +154,7 @@ public static class GameScene
     {
         var go = Box(name, parent, new Vector3(0, 0.1f, 0), new Vector3(3, 0.2f, 3), "QuestPlatform", true);
         go.Add<SpriteRenderer>(r => r.sprite = B.Spr("QuestPlatform"));
+        go.Add<QuestPlatform>();
         go.SetActive(false);
         return go;
     }

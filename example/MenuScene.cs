@@ -40,7 +40,7 @@ public static class MenuScene
         var iap = New<IAP.InAppManager>("IAP", null);
 
         var cams = Obj("Cameras").transform;
-        var uiCam = New<Camera>("Main", cams, null, "MainCamera");
+        New<Camera>("Main", cams, null, "MainCamera");
         Camera Cam(string name) => New<Camera>(name, cams);
         var sceneCam = Cam("Scene");
         var playerCam = Cam("Player").gameObject;
@@ -49,7 +49,7 @@ public static class MenuScene
         var chestCam = Cam("Chest");
 
         var canvasGo = Obj("Canvas");
-        canvasGo.Add<Canvas>(c => c.worldCamera = uiCam);
+        canvasGo.Add<Canvas>();                         // Screen Space - Overlay: a pointer's screen pixels are canvas units
         var menu = canvasGo.Add<MI_Menu>();             // first, so its Awake comes before the screens'
         var canvas = canvasGo.transform;
 
@@ -64,6 +64,7 @@ public static class MenuScene
         B.Button("ButGet", menu.OfferWall.transform, () => menu.OfferWall.ClickOnGetReward(), "GET REWARD");
         B.Button("ButBuy", menu.OfferWall.transform, () => menu.OfferWall.ClickOnBuy(), "BUY");
         Popups(canvas);
+        New<AchievTest>("AchievTest", null);      // the developers' tool: AchievType and Progress, then GiveAchiev
     }
 
     static MI_MenuMain MainMenu(Transform canvas, Camera sceneCam, GameObject playerCam, Transform spot)
@@ -134,7 +135,7 @@ public static class MenuScene
         var tabButtons = Obj("TabButtons", t).transform;
         ui.PanelDrums = ForEach<MI_MenuStore.eDrumTab, PanelDrums>((tab, i) =>
         {
-            var panel = Obj(tab.ToString(), tabs, null, false);
+            var panel = Obj(tab.ToString(), tabs, null, i == 0);   // the first tab's panel is left shown in the scene
             B.Button(tab.ToString(), tabButtons, () => s.ShowSkinPanelTab(i));
             return new PanelDrums { DrumTabPanel = panel, DrumButton = tabButtons.GetChild(i).GetComponent<Image>(), Drum = TabDrums(tab, panel.transform) };
         });
@@ -192,6 +193,7 @@ public static class MenuScene
                 snap.ChildObjects = pages;
                 snap.NextButton = B.Button("ButNext", pager, () => snap.NextScreen()).gameObject;
                 snap.PrevButton = B.Button("ButPrev", pager, () => snap.PreviousScreen()).gameObject;
+                snap.GoToScreen(1);                         // the starting screen set in the Inspector
                 var points = Obj("Points", pager).transform;
                 var handler = pager.gameObject.Add<Menu.Store.AllSkinElementsHandler>(h =>
                 {
@@ -215,6 +217,7 @@ public static class MenuScene
     static StoreDrum Drum(string name, Transform parent)
     {
         var go = Obj(name, parent);
+        go.Add<RectTransform>();                        // dragged: StoreDrumScrolling reads the pointer in its rect
         go.Anim(new RuntimeAnimatorController().Trigger("Scroll_Top", "ScrollTop").Trigger("Scroll_Down", "ScrollDown")
             .Trigger("EndAnimation", "Idle").Trigger("ReturnBack", "Idle").Behaviour(new StoreDrumStateMachine()));
         var cells = Enum.GetNames(typeof(StoreDrum.eDrumElement)).Select(n =>
@@ -362,12 +365,13 @@ public static class MenuScene
             B.Button("ButChest", m.transform, () => m.TapToChest());
             m.objAdsButton = B.Button("ButAds", m.transform, () => m.ClickOnButtonRewardMoreChest(), "Watch a video: one more prize").gameObject;
             m.objStoreButton = B.Button("ButStore", m.transform, () => m.ClickOnButtonBackToStore(), "Workshop").gameObject;
+            B.Button("ButClose", m.transform, () => { m.Hide(); MI_Menu.Link.Main.Show(); }, "Close");   // the prize card's close button
         });
     }
 
     static MI_MenuAchievements Achievements(Transform canvas, Camera cam, MI_Menu menu)
     {
-        var go = Obj("Achievements", canvas);
+        var go = Obj("Achievements", canvas, null, false);     // hidden in the scene: its Start finds the player when first shown
         var a = go.Add<MI_MenuAchievements>();
         var t = go.transform;
         a.LootboxCamera = cam;

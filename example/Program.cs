@@ -13,7 +13,7 @@ using CnControls;
 
 public static class Program
 {
-    const string Usage = "commands: call <path> <Component> <Method> [args] | frames <n> [seconds] | touch <path> <path> | axis <name> <value> | show <path> | prefs | quit";
+    const string Usage = "commands: call <path> <Component> <Method> [args] | frames <n> [seconds] | touch <path> <path> | axis <name> <value> | pointer <x> <y> | show <path> | prefs | quit";
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
     static readonly Dictionary<string, VirtualAxis> Axes = new Dictionary<string, VirtualAxis>();
 
@@ -80,6 +80,10 @@ public static class Program
                     CnInputManager.RegisterVirtualAxis(Axes[w[1]] = axis = new VirtualAxis(w[1]));
                 axis.Value = float.Parse(w[2], Inv);
                 Console.WriteLine($"axis {w[1]} = {axis.Value.ToString(Inv)}");
+                break;
+            case "pointer" when w.Length == 3:
+                Input.mousePosition = new Vector3(float.Parse(w[1], Inv), float.Parse(w[2], Inv), 0);
+                Console.WriteLine($"pointer at {w[1]} {w[2]}");
                 break;
             case "show" when w.Length == 2: Show(Find(w[1]), w[1]); break;
             case "prefs": Prefs(); break;
@@ -171,6 +175,7 @@ public static class Program
                 UnityEngine.UI.Image x => x.sprite ? "[" + x.sprite.name + "]" : null,
                 SpriteRenderer x => x.enabled && x.sprite ? "[" + x.sprite.name + "]" : null,
                 SkinnedMeshRenderer x => x.sharedMesh ? "{" + x.sharedMesh.name + "}" : null,
+                MeshFilter x => x.sharedMesh ? "{" + x.sharedMesh.name + "}" : null,
                 _ => null
             };
             if (s != null && s != "\"\"") parts.Add(s);

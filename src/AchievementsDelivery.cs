@@ -146,14 +146,8 @@ public class AchievementsDelivery : MonoBehaviour {
         //количество открытых частей в данный момент
         float allopen = MonsterSkin.CountBoughtElements(-1);
 
-        //вычитаем 3, так как это монстры для начального скина
-        allopen -= 3;
-
-        // Three starting elements are removed from both counts. For example, 8 bought of 23 gives
-        // ceil(5 / 20 * 100) = 25 percent. Float division keeps the fraction.
+        // Both counts leave out the free starting parts (CostDNA 0). Float division keeps the fraction.
         float allcount = PrefabsMonsterSkin.CountAvailableToBuy(-1);
-
-        allcount -= 3;
 
         //в процентах
         _player.AchievementData.SetProgress(Achievement.eType.Monstercrafter, Mathf.CeilToInt(allopen / allcount * 100));

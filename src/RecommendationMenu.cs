@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// After each store purchase asks both recommendation pop-ups to count it; they decide by their
 /// own counters when to appear. If the game pop-up appears, the Facebook one waits for the next
-/// purchase, so two pop-ups never open at once.
+/// purchase, so one purchase never opens both.
 /// </summary>
 public class RecommendationMenu : MonoBehaviour
 {

@@ -89,7 +89,7 @@ public class StoreDrumScrolling : MonoBehaviour
 
     public void ScrollOnOneStep(bool isDown)
     {
-        // Ignores new step requests until the current one-step scroll crosses its item.
+        // Ignores new step requests until the current one-step scroll crosses its item (a step past an end is dropped in Update).
         if (IsScrollToOneStep == true) { return; }
 
         _DrumPosition = 0f;
@@ -117,6 +117,8 @@ public class StoreDrumScrolling : MonoBehaviour
         // bounce-back.
         if ((DrumInteface.GetActualSelectElement() == 0 && _DrumOffset < 0) || (DrumInteface.GetActualSelectElement() == DrumInteface.MaximumDrumElement - 1 && _DrumOffset > 0))
         {
+            IsScrollToOneStep = false;
+
             if (IsScrolledDown() || IsScrolledTop())
             {
                 ResetAllAnimation();
