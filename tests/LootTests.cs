@@ -15,8 +15,11 @@ public class LootTests
     static MI_MenuAchievements Achievements => MI_Menu.Link.Achievements;
     static int Progress(eType t) => Player.AchievementData.GetProgress(t);
 
-    // The achievements screen, as the main menu's loot-box stone opens it (Start runs on its first frame).
+    // The achievements screen, opened as the scene's button does (its Start runs on its first frame).
     static void ShowAchievements() { MI_Menu.Link.Main.Hide(); Click(Achievements.Show); }
+
+    // The chest screen's close button (the prize card's).
+    static void CloseChest() => Chest.transform.Find("ButClose").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
 
     static UIAchievementsItem Item(eType t) => Achievements.trsAchievementsListContent.GetComponentsInChildren<UIAchievementsItem>().Single(i => i.AchievType == t);
 
@@ -40,6 +43,7 @@ public class LootTests
             Click(Lootbox.ClickOnOpenLootbox, 3);
             Assert.True(Lootbox._PrizeCard.Text.transform.parent.gameObject.activeSelf);
             var (bg, text) = Card();
+            Assert.NotNull(Lootbox._PrizeCard.Icon.sprite);
             if (bg == "CardDNA") dna += int.Parse(text);
             else if (bg == "CardLVLPoints") lvl += text == "" ? 1 : int.Parse(text);
             else cards += int.Parse(text.Split('/')[0]);
@@ -134,7 +138,7 @@ public class LootTests
         Assert.True(Chest.objStoreButton.activeSelf);       // the ad is offered once a showing
         var balance = (Player.PlayerData.GetPlayerDNA(), Player.PlayerData.GetPlayerLVLPoints());
 
-        Click(() => Chest.transform.Find("ButClose").GetComponent<UnityEngine.UI.Button>().onClick.Invoke());
+        Click(CloseChest);
         Assert.Equal(balance, (Player.PlayerData.GetPlayerDNA(), Player.PlayerData.GetPlayerLVLPoints()));
         Assert.True(main.gameObject.activeSelf);
         Click(main.ClickOnDailyReward);                     // not due again today
@@ -171,14 +175,13 @@ public class LootTests
             var skin = LootboxManager.Link.GetActualPrizeSkinElement();
             var part = LootboxManager.Link.GetActualSkinPart();
             int type = PlayerPrefs.GetInt("LootboxPrize_Type"), cards = skin == null ? 0 : Player.LootboxData.GetSkinElementDiscount(part, skin);
-            Chest.ClickOnButtonBackToStore();               // closed before the card shows: paid on closing
+            CloseChest();                                   // closed before the card shows: paid on closing
             EngineHost.RunFrames(2);
             seen[type] = true;
             if (type == 0) Assert.InRange(Player.PlayerData.GetPlayerDNA() - dna, dnaMin, dnaMax);
             if (type == 1) Assert.InRange(Player.PlayerData.GetPlayerLVLPoints() - lvl, lvlMin, lvlMax);
             if (type == 2) Assert.InRange(Player.LootboxData.GetSkinElementDiscount(part, skin) - cards, skinMin, skinMax);
             Assert.Equal(-1, PlayerPrefs.GetInt("LootboxPrize_Value"));
-            MI_Menu.Link.Store.BackToMenu();
         }
         File.Delete(file);
         Assert.All(seen, Assert.True);
