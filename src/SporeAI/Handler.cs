@@ -89,6 +89,8 @@ namespace SporeAI
                 {
                     Monster left = _pursued;
                     _pursued = null;
+                    // The bot stops where it is instead of walking on to the last place it saw.
+                    Agent.ResetPath();
                     Delegates.OnMonsterLeftFollowZone(Controller, left);
                 }
                 return;
