@@ -22,6 +22,13 @@ public class GameMode : MonoBehaviour
         }
     }
 
+    // Back in the menu (scene 0) the main menu's Play starts the default mode again.
+    void OnLevelWasLoaded(int level)
+    {
+        if (level == 0)
+            _gameMode = eGameMode.Single;
+    }
+
     public void SetGameMode(eGameMode mode)
     {
         _gameMode = mode;

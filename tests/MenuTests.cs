@@ -206,6 +206,10 @@ public class MenuTests
     public void PlayButtonStartsTheDefaultMode()
     {
         Scene.Open();
+        GameMode.Link.SetGameMode(GameMode.eGameMode.Survive);
+        SceneManager.LoadScene("Game");
+        GameManager.Link.BackToMenu();
+        EngineHost.RunFrames(1);
         Click("Canvas/MainMenu/ButPlay");
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
         Assert.Equal(GameMode.eGameMode.Single, GameMode.Link.GetGameMode());
