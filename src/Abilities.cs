@@ -14,13 +14,13 @@ public class Abilities
 
     public float AbilityDuration = 10f;
 
-    private Monster _monster;
+    private Player _player;
     private eType _usedAbility;
     private float _useTimer;
 
-    public Abilities(Monster monster)
+    public Abilities(Player player)
     {
-        _monster = monster;
+        _player = player;
 
         for (int i = 0; i < AbilityStatus.Length; i++)
         {
@@ -39,15 +39,14 @@ public class Abilities
 
     public void BuyAbility(eType type)
     {
-        Player player = (Player)_monster;
         int cost = PrefabsAbilities.Link.PoolAbilitiesData[(int)type].CostDNA;
 
-        if (player.PlayerData.GetPlayerDNA() < cost)
+        if (_player.PlayerData.GetPlayerDNA() < cost)
         {
             return;
         }
 
-        player.PlayerData.AddPlayerDNA(-cost);
+        _player.PlayerData.AddPlayerDNA(-cost);
         AbilityStatus[(int)type] = 1;
         PlayerPrefs.SetInt("Data_Ability_" + type, 1);
         SetElementStatus((int)type);
@@ -85,7 +84,7 @@ public class Abilities
 
         if (_usedAbility == eType.Regeneration)
         {
-            _monster.RegenerateHealth();
+            _player.RegenerateHealth();
         }
 
         _useTimer -= Time.deltaTime;

@@ -8,12 +8,7 @@ public class AchievementStatus
 
     public Achievement.eType Name;
     public int CompletedSteps;
-    public List<int> IsReceived;        // (int)ReceivedStatus per level, in level order
-
-    public AchievementStatus()
-    {
-        IsReceived = new List<int>();
-    }
+    public List<int> IsReceived = new List<int>();  // (int)ReceivedStatus per level, in level order
 
     public bool IsAlreadyReceived(Achievement.eType achiev, int level)
     {

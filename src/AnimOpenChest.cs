@@ -6,8 +6,7 @@ using UnityEngine;
 /// </summary>
 public class AnimOpenChest : MonoBehaviour
 {
-    [System.NonSerialized]
-    public Animator animator;
+    Animator animator;
 
     void Awake()
     {

@@ -31,7 +31,6 @@ public class Enemy : Monster, ISporeAIController
 
     void Update()
     {
-        BaseUpdate();
         Buffs.Update();
 
         if (MonsterFreeze == FreezeStatus.StatusType.Freezed)

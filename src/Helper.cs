@@ -47,11 +47,8 @@ public static class Helper
 
     public static GameObject GetChildObjectWithTag(Transform parent, string tag)
     {
-        foreach (Transform child in parent.GetComponentsInChildren<Transform>(true))
-        {
-            if (child != parent && child.tag == tag) return child.gameObject;
-        }
-        return null;
+        Transform child = FindComponentInChildWithTag<Transform>(parent, tag);
+        return child != null ? child.gameObject : null;
     }
 
     // "1000-2000" -> {1000, 2000}; null or empty -> empty array.

@@ -1,9 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Root of the menu scene: links to every menu screen and to the player. The player is taken in
-/// Start (after Awake, so the screens' first OnEnable sees no half-built player); then every
-/// screen but the main menu is hidden and the main menu is shown.
+/// Root of the menu scene: links to every menu screen and, from Start, to the player. Start shows
+/// the main menu and hides the other screens.
 /// </summary>
 public class MI_Menu : MonoBehaviour
 {

@@ -4,11 +4,10 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Store texts and drums. FillDrums puts each tab's catalogue into its drums and redraws them the
-/// way StoreDrum.OnChangedSelectedElement does. Skin tabs: drum i shows category i / types and
-/// type i % types of the tab's body part; the all-skins tab holds one page of drums per
-/// MI_MenuStore.eSubSkinTab, in that order. Weapons: drum i shows WeaponsManager.eType i.
-/// Abilities: drum 0. Stat texts are indexed by (int)ImproveParams.ImproveParamTypes.
+/// Store texts and drums. Skin tabs: drum i shows category i / types and type i % types of the
+/// tab's body part; the all-skins tab holds one page of drums per MI_MenuStore.eSubSkinTab, in that
+/// order. Weapons: drum i shows WeaponsManager.eType i. Abilities: drum 0. Stat texts are indexed by
+/// (int)ImproveParams.ImproveParamTypes.
 /// </summary>
 public class MI_StoreUI : MonoBehaviour
 {
@@ -59,15 +58,8 @@ public class MI_StoreUI : MonoBehaviour
                 }
                 break;
             case MI_MenuStore.eDrumTab.Abilities:
-                {
-                    List<IDrumElement> abilities = new List<IDrumElement>();
-                    foreach (AbilitiesElement ability in PrefabsAbilities.Link.PoolAbilitiesData)
-                    {
-                        abilities.Add(ability);
-                    }
-                    FillDrum(drums[0], abilities);
-                    break;
-                }
+                FillDrum(drums[0], new List<IDrumElement>(PrefabsAbilities.Link.PoolAbilitiesData));
+                break;
             // Satellites: спутники не элементы барабана (нет каталога IDrumElement) - барабаны не заполняются
         }
     }

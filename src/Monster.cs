@@ -6,7 +6,7 @@ using Weapons;
 /// <summary>
 /// Base of Player and Enemy: health, speed and damage from the improve params, skin and weapon,
 /// movement and the damage events. Engine messages are declared by the subclasses, which call
-/// BaseAwake and BaseUpdate.
+/// BaseAwake (Player also BaseUpdate).
 /// </summary>
 public abstract class Monster : MonoBehaviour, IBehaviourObject, IStandartPhysics
 {
@@ -29,8 +29,6 @@ public abstract class Monster : MonoBehaviour, IBehaviourObject, IStandartPhysic
     public Weapon Weapon;
 
     public StatusBar3D StatusBar;
-    // Filled by the scene; when empty, CreateStatusBarUnderMonster takes the bar among the children.
-    public GameObject StatusBarPrefab;
 
     public bool isLoaded;
     public int Level = 1;
@@ -46,32 +44,19 @@ public abstract class Monster : MonoBehaviour, IBehaviourObject, IStandartPhysic
     protected void BaseAwake()
     {
         bodyTransform = transform;
-        rigidBody = GetComponent<Rigidbody>();
         animator = GetComponent<Animator>();
-        Collider = GetComponent<Collider>();
         animationController = new MonsterAnimationController(animator);
         MotionSystem = new StandartPhysics.Motion();
     }
 
     protected void BaseUpdate()
     {
-        if (Abilities != null)
-        {
-            Abilities.Update();
-        }
+        Abilities.Update();
     }
 
     public void CreateStatusBarUnderMonster()
     {
-        if (StatusBarPrefab != null)
-        {
-            StatusBar = Instantiate(StatusBarPrefab, transform).GetComponent<StatusBar3D>();
-        }
-        else
-        {
-            StatusBar = GetComponentInChildren<MonsterStatusBar>(true);
-        }
-
+        StatusBar = GetComponentInChildren<MonsterStatusBar>(true);
         if (StatusBar != null)
         {
             StatusBar.Owner = this;
@@ -165,7 +150,7 @@ public abstract class Monster : MonoBehaviour, IBehaviourObject, IStandartPhysic
         return ImproveParam.GetBasicValueForImprove(type) + ImproveParam.GetImproveValue(type, skinImpact);
     }
 
-    #region IStandartPhysics, IBehaviourObject
+    #region Speed, IStandartPhysics, IBehaviourObject
     public float GetBasicSpeed()
     {
         return ImproveParam.GetBasicValueForImprove(ImproveParams.ImproveParamTypes.Speed);
@@ -186,11 +171,6 @@ public abstract class Monster : MonoBehaviour, IBehaviourObject, IStandartPhysic
     public Transform GetTransform()
     {
         return transform;
-    }
-
-    public Rigidbody GetRigidbody()
-    {
-        return rigidBody;
     }
 
     public Vector3 GetPosition()

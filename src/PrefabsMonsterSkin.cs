@@ -46,14 +46,13 @@ public class PrefabsMonsterSkin : MonoBehaviour
         return Skin[(int)category].TypeElement[(int)type].GetPart(part)[index];
     }
 
-    // Parts that can be bought (CostDNA > 0) among fore limbs, body and hind limbs, over the same range
-    // as MonsterSkin.CountBoughtElements (GameConstants.FORM_COUNT_*). category -1 (or too big) = all.
+    // Parts that can be bought (CostDNA > 0) among fore limbs, body and hind limbs of all categories, over
+    // the same range as MonsterSkin.CountBoughtElements (GameConstants.FORM_COUNT_*). The caller passes -1 (all).
     public static int CountAvailableToBuy(int category)
     {
         int result = 0;
         for (int c = 0; c < GameConstants.FORM_COUNT_CATEGORIES; c++)
         {
-            if (category >= 0 && category < GameConstants.FORM_COUNT_CATEGORIES && c != category) continue;
             for (int t = 0; t < GameConstants.FORM_COUNT_TYPES_IN_CATEGORY; t++)
             {
                 SkinTypeEntry type = Link.Skin[c].TypeElement[t];
@@ -66,7 +65,7 @@ public class PrefabsMonsterSkin : MonoBehaviour
     static int CountPriced(MonsterSkinElement[] elements)
     {
         int count = 0;
-        for (int i = 0; i < GameConstants.FORM_COUNT_ELEMENTS_IN_TYPE && i < elements.Length; i++)
+        for (int i = 0; i < GameConstants.FORM_COUNT_ELEMENTS_IN_TYPE; i++)
         {
             if (elements[i].CostDNA > 0) count++;
         }

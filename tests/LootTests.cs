@@ -399,7 +399,7 @@ public class LootTests
         float walked = PlayerPrefs.GetFloat("TraveledDist");
         var from = player.transform.position;
         EngineHost.RunFrames(50);
-        CnControls.CnInputManager.UnregisterVirtualAxis(axis);
+        axis.Value = 0;
         Assert.Equal(Vector3.Distance(from, player.transform.position), PlayerPrefs.GetFloat("TraveledDist") - walked, 2);
         Assert.True(player.transform.position.x != from.x);
         Assert.Equal(Mathf.FloorToInt(PlayerPrefs.GetFloat("TraveledDist") / (250f * RemoteSettingsMonster.Link.GetBasicSpeed())), player.AchievementData.GetProgress(eType.Rambler));

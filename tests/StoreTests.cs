@@ -232,20 +232,6 @@ public class StoreTests
     }
 
     [Fact]
-    public void TheTenthBoughtPartLogsThePurchaseCoefficient()
-    {
-        Open(6, dna: 1500);
-        foreach (var i in new[] { 1, 2 })
-            foreach (var part in new[] { eSkinElement.ForeLimbs, eSkinElement.Body, eSkinElement.HindLimbs, eSkinElement.Misc })
-                P.Skin.GiveSkinElement(Part(part, eSkinType.Type1, i));
-        P.Skin.GiveSkinElement(Part(eSkinElement.ForeLimbs, eSkinType.Type2, 0));
-        Drum("Bodies/OrganicType2").TryOnElement();
-        Buy();
-        Ok();
-        Assert.Equal("Store(BoughtElementsCoef=0.8)", Firebase.Analytics.FirebaseAnalytics.Logged.Last());
-    }
-
-    [Fact]
     public void AWeaponIsBoughtUsedAndATriedOneIsPutBackOnLeavingTheTab()
     {
         Open(1, dna: 1000);

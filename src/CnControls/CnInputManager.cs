@@ -19,11 +19,5 @@ namespace CnControls
         {
             _axes[axis.Name] = axis;
         }
-
-        public static void UnregisterVirtualAxis(VirtualAxis axis)
-        {
-            VirtualAxis registered;
-            if (_axes.TryGetValue(axis.Name, out registered) && registered == axis) _axes.Remove(axis.Name);
-        }
     }
 }

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 namespace SporeAI
 {
     /// <summary>
@@ -7,6 +5,5 @@ namespace SporeAI
     /// </summary>
     public interface IGoalObject
     {
-        Vector3 GetPosition();
     }
 }

@@ -1,12 +1,9 @@
-using UnityEngine;
-
 namespace SporeAI
 {
     /// <summary>
-    /// Leg animation of a walking monster (MonsterAnimationController).
+    /// Animation of a walking monster (MonsterAnimationController); nothing is called through it.
     /// </summary>
     public interface IMonsterAnimation
     {
-        void LegsMove(Vector3 legsDirection);
     }
 }

@@ -8,8 +8,5 @@ namespace StandartPhysics
     public interface IStandartPhysics
     {
         Transform GetTransform();
-        Rigidbody GetRigidbody();
-        float GetBasicSpeed();
-        float GetActualSpeed();
     }
 }

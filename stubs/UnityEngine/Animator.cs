@@ -31,7 +31,6 @@ public class Animator : Behaviour
     public void SetFloat(string name, float value) => prm[name] = value;
     public float GetFloat(string name) => Get<float>(name);
     public void SetInteger(string name, int value) => prm[name] = value;
-    public int GetInteger(string name) => Get<int>(name);
     T Get<T>(string name) => prm.TryGetValue(name, out var v) && v is T t ? t : default;
 
     public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(cur.TryGetValue(layerIndex, out var s) ? s : "");

@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine): Component, Behaviour and MonoBehaviour.
-using System;
 
 namespace UnityEngine;
 
@@ -14,9 +13,6 @@ public class Component : Object
     public override string name { get => go is null ? base.name : go.name; set => go.name = value; }
 
     public T GetComponent<T>() => go.GetComponent<T>();
-    public Component GetComponent(Type type) => go.GetComponent(type);
-    public Component GetComponent(string type) => go.GetComponent(type);
-    public T[] GetComponents<T>() => go.GetComponents<T>();
     public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
     public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
@@ -36,7 +32,6 @@ public class Behaviour : Component
             if (awoken && !destroyed && go.activeInHierarchy) EngineHost.Send(this, value ? "OnEnable" : "OnDisable");
         }
     }
-    public bool isActiveAndEnabled => on && go.activeInHierarchy;
 }
 
 public class MonoBehaviour : Behaviour { }

@@ -11,7 +11,6 @@ public sealed class GameObject : Object
     internal Transform tr;
     internal bool active = true, dontDestroy;
 
-    public GameObject() : this("New Game Object") { }
     public GameObject(string name)
     {
         this.name = name;
@@ -49,7 +48,6 @@ public sealed class GameObject : Object
 
     public T GetComponent<T>() { foreach (var c in components) if (c is T t) return t; return default; }
     public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-    public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
     public T[] GetComponents<T>() => components.OfType<T>().ToArray();
     public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
     public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -72,7 +70,6 @@ public sealed class GameObject : Object
 
     public void SendMessage(string methodName, object value = null) => EngineHost.SendMessage(this, methodName, value);
 
-    public static GameObject Find(string name) => EngineHost.All(true).FirstOrDefault(g => g.name == name);
     public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
     public static GameObject FindGameObjectWithTag(string tag) => EngineHost.All(true).FirstOrDefault(g => g.tag == tag);
     public static GameObject[] FindGameObjectsWithTag(string tag) => EngineHost.All(true).Where(g => g.tag == tag).ToArray();

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Object — identity, null semantics, Instantiate (deep clone), Destroy.
+// Stand-in for the Unity engine (UnityEngine): Object — identity, null semantics, Instantiate (deep clone), DestroyImmediate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,13 +27,9 @@ public class Object
     public override string ToString() => name + " (" + GetType().FullName + ")";
     internal Object CloneRaw() => (Object)MemberwiseClone();
 
-    public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, default, default);
-    public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, false, default, default);
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, true, position, rotation);
-    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, true, position, rotation);
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Cloner.Clone(original, null, position, rotation);
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Cloner.Clone(original, parent, position, rotation);
 
-    public static void Destroy(Object o) { if (o) EngineHost.toDestroy.Add(o); }
-    public static void Destroy(Object o, float t) => Destroy(o);
     public static void DestroyImmediate(Object o) => EngineHost.Kill(o);
     public static void DontDestroyOnLoad(Object o)
     {
@@ -52,7 +48,7 @@ static class Cloner
     static readonly Dictionary<Type, FieldInfo[]> fields = new();
     const BindingFlags All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-    internal static Object Clone(Object orig, Transform parent, bool world, Vector3 pos, Quaternion rot)
+    internal static Object Clone(Object orig, Transform parent, Vector3 pos, Quaternion rot)
     {
         var src = orig as GameObject ?? (orig as Component)?.go;
         if (src is null) { var o = orig.CloneRaw(); o.name = orig.name + "(Clone)"; return o; }
@@ -63,10 +59,9 @@ static class Cloner
         var root = (GameObject)map[src];
         root.dontDestroy = false;
         root.name = src.name + "(Clone)";
-        if (parent is null && !world) { world = true; pos = src.tr.position; rot = src.tr.rotation; }
         root.tr.parentT = parent;
         (parent is null ? EngineHost.roots : parent.children).Add(root.tr);
-        if (world) { root.tr.position = pos; root.tr.rotation = rot; }
+        root.tr.position = pos; root.tr.rotation = rot;
         var made = order.OfType<Component>().Select(c => (Component)map[c]).ToList();
         foreach (var c in made) c.awoken = c.started = c.queued = false;
         foreach (var c in made) EngineHost.Arrive(c);

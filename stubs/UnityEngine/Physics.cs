@@ -5,14 +5,12 @@ namespace UnityEngine;
 
 public class Collider : Component
 {
-    public bool enabled = true;
     public bool isTrigger;
-    public Vector3 center;
     public Vector3 size = Vector3.one;
     internal virtual Vector3 LocalSize => size;
     public Bounds bounds
     {
-        get { var s = Vector3.Scale(LocalSize, transform.lossyScale); return new Bounds(transform.TransformPoint(center), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))); }
+        get { var s = Vector3.Scale(LocalSize, transform.lossyScale); return new Bounds(transform.TransformPoint(Vector3.zero), new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z))); }
     }
 }
 public class BoxCollider : Collider { }
@@ -40,9 +38,6 @@ public struct Bounds(Vector3 center, Vector3 size)
 public class Rigidbody : Component
 {
     public Vector3 velocity;
-    public bool isKinematic;
-    public void AddForce(Vector3 force) => velocity += force * Time.fixedDeltaTime;
-    public void MovePosition(Vector3 position) => transform.position = position;
 }
 
 public class Collision
@@ -50,7 +45,6 @@ public class Collision
     internal Collision(GameObject g) { gameObject = g; collider = g.GetComponent<Collider>(); }
     public Collider collider { get; }
     public GameObject gameObject { get; }
-    public Transform transform => gameObject.transform;
 }
 
 public struct Ray
@@ -62,15 +56,12 @@ public struct Ray
 public struct RaycastHit
 {
     public Collider collider { get; internal set; }
-    public Vector3 point { get; internal set; }
     public float distance { get; internal set; }
-    public Transform transform => collider ? collider.transform : null;
 }
 
 public static class Physics
 {
     public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(origin, direction, out hitInfo, Mathf.Infinity);
-    public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray.origin, ray.direction, out hitInfo, Mathf.Infinity);
     // Nearest box in front of the origin (a ray starting inside a box does not hit it, as in Unity).
     public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
     {
@@ -80,7 +71,7 @@ public static class Physics
         foreach (var g in EngineHost.All(true))
             foreach (var c in g.components)
             {
-                if (!(c is Collider col) || !col.enabled) continue;
+                if (!(c is Collider col)) continue;
                 var b = col.bounds;
                 float t0 = float.NegativeInfinity, t1 = float.PositiveInfinity;
                 for (int i = 0; i < 3 && t0 <= t1; i++)
@@ -92,7 +83,7 @@ public static class Physics
                     t1 = Math.Min(t1, Math.Max(ta, tb));
                 }
                 if (t0 <= t1 && t0 >= 0 && t0 <= maxDistance && (hitInfo.collider is null || t0 < hitInfo.distance))
-                    hitInfo = new RaycastHit { collider = col, distance = t0, point = origin + d * t0 };
+                    hitInfo = new RaycastHit { collider = col, distance = t0 };
             }
         return !(hitInfo.collider is null);
     }

@@ -15,8 +15,6 @@ public static class RemoteSettings
     public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out var v) ? v : defaultValue;
     public static int GetInt(string key, int defaultValue = 0) => values.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Integer, CI, out var r) ? r : defaultValue;
     public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CI, out var r) ? r : defaultValue;
-    public static bool GetBool(string key, bool defaultValue = false) => values.TryGetValue(key, out var v) ? v == "1" || v.ToLowerInvariant() == "true" : defaultValue;
-    public static bool HasKey(string key) => values.ContainsKey(key);
     public static void ForceUpdate() => Updated?.Invoke();
 
     internal static void Load(string path)

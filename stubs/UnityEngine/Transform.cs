@@ -10,7 +10,6 @@ public class Transform : Component
     Quaternion lr = Quaternion.identity;
 
     public Vector3 localPosition { get; set; }
-    public Quaternion localRotation { get => lr; set => lr = value.Norm(); }
     public Vector3 localScale { get; set; } = Vector3.one;
     public Vector3 position
     {
@@ -20,14 +19,12 @@ public class Transform : Component
     public Quaternion rotation
     {
         get => parentT is null ? lr : parentT.rotation * lr;
-        set => localRotation = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value.Norm();
+        set => lr = (parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value.Norm()).Norm();
     }
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
     public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
     public Vector3 lossyScale => parentT is null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
     public Vector3 forward => rotation * Vector3.forward;
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
 
     public Transform parent { get => parentT; set => SetParent(value); }
     public void SetParent(Transform p) => SetParent(p, true);
@@ -72,12 +69,7 @@ public class Transform : Component
     public void SetAsFirstSibling() => SetSiblingIndex(0);
     public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
-    public void Rotate(Vector3 eulers) => localRotation = lr * Quaternion.Euler(eulers);
-    public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-    public void LookAt(Vector3 target) { var d = target - position; if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d); }
-    public void Translate(Vector3 v) => position += TransformDirection(v);
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
+    public void Rotate(Vector3 eulers) => lr = (lr * Quaternion.Euler(eulers)).Norm();
 
     internal Vector3 TransformPoint(Vector3 p)
     {
@@ -97,7 +89,7 @@ public class Transform : Component
         Transform old = g.tr;
         if (old is RectTransform r) return r;
         Transform rt = r = new RectTransform { go = g, parentT = old.parentT, children = old.children, awoken = old.awoken,
-            localPosition = old.localPosition, localRotation = old.lr, localScale = old.localScale };
+            localPosition = old.localPosition, lr = old.lr.Norm(), localScale = old.localScale };
         foreach (var ch in rt.children) ch.parentT = rt;
         var s = old.Siblings;
         s[s.IndexOf(old)] = rt;
@@ -107,11 +99,7 @@ public class Transform : Component
     }
 }
 
-public class RectTransform : Transform
-{
-    public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
-    public Vector2 sizeDelta { get; set; }
-}
+public class RectTransform : Transform { }
 
 public static class RectTransformUtility
 {

@@ -14,9 +14,6 @@ namespace Firebase.Analytics
         public static List<string> Logged = new List<string>();
 
         public static void LogEvent(string name) { LogEvent(name, new Parameter[0]); }
-        public static void LogEvent(string name, string parameterName, string parameterValue) { LogEvent(name, new Parameter(parameterName, parameterValue)); }
-        public static void LogEvent(string name, string parameterName, long parameterValue) { LogEvent(name, new Parameter(parameterName, parameterValue)); }
-        public static void LogEvent(string name, string parameterName, double parameterValue) { LogEvent(name, new Parameter(parameterName, parameterValue)); }
 
         public static void LogEvent(string name, params Parameter[] parameters)
         {

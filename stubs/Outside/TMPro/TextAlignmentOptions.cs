@@ -1,5 +1,5 @@
 // Stand-in for TextMeshPro (TMPro) text alignment values.
 namespace TMPro
 {
-    public enum TextAlignmentOptions { TopLeft, Left, Center, Right }
+    public enum TextAlignmentOptions { TopLeft, Left, Center }
 }

@@ -6,8 +6,5 @@ namespace TMPro
     public class TextMeshProUGUI : MonoBehaviour
     {
         public string text = "";
-        public Color color = Color.white;
-        public float fontSize = 36;
-        public TextAlignmentOptions alignment = TextAlignmentOptions.TopLeft;
     }
 }

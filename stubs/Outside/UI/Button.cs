@@ -6,7 +6,6 @@ namespace UnityEngine.UI
 {
     public class Button : MonoBehaviour
     {
-        public bool interactable = true;
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
         [Serializable]
@@ -14,7 +13,6 @@ namespace UnityEngine.UI
         {
             List<Action> listeners = new List<Action>();
             public void AddListener(Action call) { listeners.Add(call); }
-            public void RemoveAllListeners() { listeners.Clear(); }
             public void Invoke() { foreach (Action call in listeners.ToArray()) call(); }
         }
     }

@@ -4,7 +4,5 @@ namespace UnityEngine.UI
     public class Text : MonoBehaviour
     {
         public string text = "";
-        public Color color = Color.white;
-        public int fontSize = 14;
     }
 }

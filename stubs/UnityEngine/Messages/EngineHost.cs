@@ -11,7 +11,6 @@ namespace UnityEngine;
 public static class EngineHost
 {
     internal static readonly List<Transform> roots = new();
-    internal static readonly List<Object> toDestroy = new();
     internal static int building, frame;
     static List<Component> pending = new();
     static readonly Dictionary<(Type, string), MethodInfo> methods = new();
@@ -41,21 +40,17 @@ public static class EngineHost
     {
         for (int i = 0; i < n; i++)
         {
-            FlushDestroys();
             frame++;
-            Time.deltaTime = Time.fixedDeltaTime = dt * Time.timeScale;
-            Time.time += Time.deltaTime;
+            Time.deltaTime = dt;
             var all = All(true).SelectMany(g => g.components).ToList();
             foreach (var c in all)
                 if (c is MonoBehaviour && !c.started && Live(c)) { c.started = true; Send(c, "Start"); }
             Pass(all, "FixedUpdate");
-            foreach (var c in all) if (c is Rigidbody rb && Live(c) && !rb.isKinematic) c.transform.position += rb.velocity * Time.deltaTime;
+            foreach (var c in all) if (c is Rigidbody rb && Live(c)) c.transform.position += rb.velocity * Time.deltaTime;
             Pass(all, "Update");
             Pass(all, "LateUpdate");
             foreach (var c in all) if (c is NavMeshAgent a && Live(c)) a.Step(Time.deltaTime);
             foreach (var c in all) if (c is Animator a && Live(c)) a.Step();
-            FlushDestroys();
-            Input.EndFrame();
         }
     }
 
@@ -66,11 +61,11 @@ public static class EngineHost
     {
         PlayerPrefs.path = null;
         foreach (var r in roots.ToArray()) Kill(r.go);
-        roots.Clear(); toDestroy.Clear(); pending.Clear();
+        roots.Clear(); pending.Clear();
         building = frame = 0;
         PlayerPrefs.data.Clear();
         RemoteSettings.Clear();
-        Time.time = 0; Time.timeScale = 1; Time.deltaTime = Time.fixedDeltaTime = 0.02f;
+        Time.deltaTime = 0.02f;
         Application.OpenedURLs.Clear();
         Errors.Clear();
         Application.isEditor = false;
@@ -164,15 +159,6 @@ public static class EngineHost
         foreach (var ch in g.tr.children.ToArray()) if (ch.go.active) Disable(ch.go);
     }
 
-    static void FlushDestroys()
-    {
-        while (toDestroy.Count > 0)
-        {
-            var l = toDestroy.ToArray();
-            toDestroy.Clear();
-            foreach (var o in l) Kill(o);
-        }
-    }
     internal static void Kill(Object o)
     {
         if (o is null || o.destroyed) return;
