@@ -71,8 +71,8 @@ public static class Program
                 Console.WriteLine($"ran {n} frames of {dt.ToString(Inv)} s");
                 break;
             case "touch" when w.Length == 3:
-                EngineHost.Touch(Find(w[1]), Find(w[2]));
-                Console.WriteLine($"touch {w[1]} -> {w[2]}");
+                if (EngineHost.Touch(Find(w[1]), Find(w[2]))) Console.WriteLine($"touch {w[1]} -> {w[2]}");
+                else Console.WriteLine($"touch {w[1]} -> {w[2]}: not delivered, a hidden object has no contacts");
                 EngineHost.RunFrames(1);
                 break;
             case "axis" when w.Length == 3:

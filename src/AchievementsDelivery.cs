@@ -187,9 +187,7 @@ public class AchievementsDelivery : MonoBehaviour {
         if (GameManager.Link.GetGameStatus() != GameManager.eGameStatus.Game) return;
 
         //суммируем пройденное за все запуски
-        // Zero = no position yet this round: the spawn jump is not walked distance.
-        if (_RamblerOldPosition != Vector3.zero)
-            PlayerPrefs.SetFloat("TraveledDist", PlayerPrefs.GetFloat("TraveledDist") + Vector3.Distance(_RamblerOldPosition, _player.bodyTransform.position));
+        PlayerPrefs.SetFloat("TraveledDist", PlayerPrefs.GetFloat("TraveledDist") + Vector3.Distance(_RamblerOldPosition, _player.bodyTransform.position));
 
         int dist = 0;
 
@@ -277,7 +275,6 @@ public class AchievementsDelivery : MonoBehaviour {
     {
         // The object tagged Player is looked up again after every scene load.
         _player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
-        _RamblerOldPosition = Vector3.zero;
   }
 
     void Update()

@@ -25,8 +25,10 @@ public class Enemy : Monster, ISporeAIController
     void Start()
     {
         CreateStatusBarUnderMonster();
-        Revive();
-        isLoaded = true;
+        // A spawned bot's level is drawn within two levels of the player's, never below 1.
+        int playerLevel = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>().GetPlayerLevel();
+        Level = Mathf.Max(1, playerLevel + Random.Range(-2, 3));
+        SetHealth(GetMaxHealth());
     }
 
     void Update()
@@ -47,25 +49,12 @@ public class Enemy : Monster, ISporeAIController
     {
         DelegatesManager.OnMonsterDeath += OnEnemyDeath;
         DelegatesManager.OnEnemyFreeze += OnEnemyFreeze;
-
-        // A reused (re-activated) enemy comes back alive with full health.
-        if (isLoaded)
-        {
-            Revive();
-        }
     }
 
     void OnDisable()
     {
         DelegatesManager.OnMonsterDeath -= OnEnemyDeath;
         DelegatesManager.OnEnemyFreeze -= OnEnemyFreeze;
-    }
-
-    private void Revive()
-    {
-        SetHealth(GetMaxHealth());
-        MonsterStatus = eMonsterStatus.Alive;
-        MonsterFreeze = FreezeStatus.StatusType.UnFreezed;
     }
 
     private void OnEnemyDeath(Monster monster, IDamageReason killer)

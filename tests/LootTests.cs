@@ -339,6 +339,8 @@ public class LootTests
         Scene.Open();
         Player.PlayerData.AddPlayerDNA(500);
         Player.Abilities.BuyAbility(Abilities.eType.Double_DNA);
+        PlayerPrefs.SetInt("Data_Exp", Player.GetNeedExpForLevel(2));
+        UnityEngine.Random.InitState(1);
         Click(MI_Menu.Link.Main.ClickOnPlay, 2);
         var player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
         var data = player.AchievementData;
@@ -355,12 +357,13 @@ public class LootTests
         EngineHost.RunFrames(1);
         Assert.Equal((1, 1), (data.GetProgress(eType.Devourer), data.GetProgress(eType.Mason)));
 
-        bots[1].Level = player.Level + 2;
-        bots[2].Level = player.Level - 1;
-        float hp = bots[1].GetHealth() + bots[2].GetHealth();
-        bots[1].TakeDamage(bots[1].GetHealth(), player);
-        bots[2].TakeDamage(bots[2].GetHealth(), player);
-        Assert.Equal(new[] { 2, 2, 1, (int)hp }, new[] { eType.Exterminator, eType.David, eType.Goliath, eType.Sadist }.Select(data.GetProgress));
+        // The bots' own levels, drawn within two of the player's level 3.
+        var higher = bots.First(b => b.Level > 3);
+        var lower = bots.First(b => b.Level < 3);
+        float hp = higher.GetHealth() + lower.GetHealth();
+        lower.TakeDamage(lower.GetHealth(), player);
+        higher.TakeDamage(higher.GetHealth(), player);
+        Assert.Equal(new[] { 2, higher.Level - 3, 3 - lower.Level, (int)hp }, new[] { eType.Exterminator, eType.David, eType.Goliath, eType.Sadist }.Select(data.GetProgress));
 
         foreach (var platform in new[] { "First0", "Stage1", "Stage2", "Stage3", "Stage4" })
         {

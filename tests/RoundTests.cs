@@ -110,11 +110,12 @@ public class RoundTests
     }
 
     [Fact]
-    public void TheJoystickWalksThePlayerAtItsSpeedWithItsLegsAndCountsTheWalkOnly()
+    public void TheJoystickWalksThePlayerAtItsSpeedWithItsLegsAndCountsTheWalk()
     {
         Play();
         var p = P;
         var start = p.GetPosition();
+        float walked = PlayerPrefs.GetFloat("TraveledDist");
         Axis("Vertical", -1);
         Frames(50);
         Assert.True(p.animator.GetBool("isMoved"));
@@ -123,7 +124,7 @@ public class RoundTests
         Frames(1);
         Assert.False(p.animator.GetBool("isMoved"));
         Assert.Equal(p.GetActualSpeed(), Vector3.Distance(start, p.GetPosition()), 2);     // one second
-        Assert.Equal(p.GetActualSpeed(), PlayerPrefs.GetFloat("TraveledDist"), 2);         // not the spawn jump
+        Assert.Equal(p.GetActualSpeed(), PlayerPrefs.GetFloat("TraveledDist") - walked, 2);
     }
 
     [Theory]
@@ -251,7 +252,7 @@ public class RoundTests
         Frames(30);
         Assert.False(other.gameObject.activeSelf);
         var dropped = FoodManager.Link.GetMonsterRemainsFood().Single(f => f.activeSelf);
-        Assert.Equal(11, dropped.GetComponent<Food>().AddsDNA);          // 10 + the bot's level
+        Assert.Equal(10 + other.Level, dropped.GetComponent<Food>().AddsDNA);
         Assert.True(Vector3.Distance(dropped.transform.position, dies) <= 4.1f);   // thrown 3 units on an arc
     }
 
@@ -261,6 +262,8 @@ public class RoundTests
         Play();
         var p = P;
         var q = PlayerQuest.Link;
+        Touch(q.PoolQuestPlatforms[2], p.gameObject);                    // hidden: no contact
+        Assert.All(q.PoolFirstPlatforms, f => Assert.True(f.activeSelf));
         Touch(q.PoolFirstPlatforms[1], p.gameObject);
         Assert.All(q.PoolFirstPlatforms, f => Assert.False(f.activeSelf));
         for (int stage = 1; stage <= 4; stage++)
@@ -409,12 +412,14 @@ public class RoundTests
     }
 
     [Fact]
-    public void KillingABotWithTheSatelliteGivesExperienceAndALevelUp()
+    public void KillingABotWithTheSatelliteGivesExperienceByItsLevelAndTheSatelliteGoesOnToALiveBot()
     {
         Play();
         var p = P;
-        PlayerPrefs.SetInt("Data_Exp", p.GetNeedExpForLevel(1) - GameConstants.ExpForKillEnemy(1, 1));
         var bot = BotBesideSatellite();
+        var next = Bots[1];
+        next.transform.position = At(p.GetPosition(), 8, -5);
+        PlayerPrefs.SetInt("Data_Exp", p.GetNeedExpForLevel(1) - GameConstants.ExpForKillEnemy(bot.Level, 1));
         bot.SetHealth(1);
         var dies = bot.GetPosition();
         for (int i = 0; i < 700 && bot.gameObject.activeSelf; i++) Frames(1);
@@ -428,7 +433,24 @@ public class RoundTests
         Assert.Contains(Firebase.Analytics.FirebaseAnalytics.Logged, e => e.StartsWith("level_up(level=2"));
         Assert.True(Vector3.Distance(FoodManager.Link.GetMonsterRemainsFood().Single(f => f.activeSelf).transform.position, dies) < 4.1f);
         Assert.Equal(1, p.AchievementData.GetProgress(Achievement.eType.Exterminator));
+
+        for (int i = 0; i < 700 && next.GetHealth() == next.GetMaxHealth(); i++) Frames(1);   // the next reload
+        Assert.True(next.GetHealth() < next.GetMaxHealth());
         Assert.Empty(EngineHost.Errors);
+    }
+
+    [Theory]
+    [InlineData(0, 1, 3)]
+    [InlineData(4, 3, 7)]
+    public void BotsSpawnWithinTwoLevelsOfThePlayerAndNeverBelowOne(int playerLevel, int lowest, int highest)
+    {
+        Open();
+        PlayerPrefs.SetInt("Data_Exp", P.GetNeedExpForLevel(playerLevel));
+        Scene.Get<MI_MenuMain>("Canvas/MainMenu").ClickOnPlay();
+        Frames(2);
+        var levels = Bots.Select(b => b.Level).ToList();
+        Assert.All(levels, l => Assert.InRange(l, lowest, highest));
+        Assert.True(levels.Distinct().Count() > 1);
     }
 
     [Fact]

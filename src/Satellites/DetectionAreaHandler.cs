@@ -48,7 +48,7 @@ namespace Satellites {
 			if (EnemiesInDetectedZone.Count > 0) {
 				// Iterates over a copy because entries are removed inside the loop.
 				foreach(Monster monster in EnemiesInDetectedZone.ToArray()) {
-					if (Vector3.Distance(thisPosition, monster.bodyTransform.localPosition) > _Handler.AttackHandler.AttackAreaRadius) {
+					if (!monster.gameObject.activeSelf || Vector3.Distance(thisPosition, monster.bodyTransform.localPosition) > _Handler.AttackHandler.AttackAreaRadius) {
 						EnemiesInDetectedZone.Remove(monster);
 					}
 				}

@@ -28,12 +28,14 @@ public static class EngineHost
         return null;
     }
 
-    // A physics contact: b's collider and a Collision of b go to a's scripts.
-    public static void Touch(GameObject a, GameObject b)
+    // A physics contact: b's collider and a Collision of b go to a's scripts; none (false) when either is hidden.
+    public static bool Touch(GameObject a, GameObject b)
     {
+        if (!a.activeInHierarchy || !b.activeInHierarchy) return false;   // the engine has no contacts with hidden objects
         var col = b.GetComponent<Collider>();
         var hit = new Collision(b);
         foreach (var c in a.components.ToArray()) { Send(c, "OnTriggerEnter", col); Send(c, "OnCollisionEnter", hit); }
+        return true;
     }
 
     public static void RunFrames(int n, float dt = 0.02f)
