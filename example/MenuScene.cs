@@ -60,7 +60,7 @@ public static class MenuScene
         menu.OpenChest = OpenChest(canvas, chestCam);
         menu.Achievements = Achievements(canvas, lootboxCam, menu);
         menu.OfferWall = New<MI_OfferWall>("OfferWall", canvas);
-        B.Text("Text", menu.OfferWall.transform, "Special offer: 5000 DNA and a rare loot box!");
+        B.Text("Text", menu.OfferWall.transform, "Special offer: DNA for a video, or the starter pack");
         B.Button("ButGet", menu.OfferWall.transform, () => menu.OfferWall.ClickOnGetReward(), "GET REWARD");
         B.Button("ButBuy", menu.OfferWall.transform, () => menu.OfferWall.ClickOnBuy(), "BUY");
         Popups(canvas);
@@ -124,7 +124,7 @@ public static class MenuScene
         var s = go.Add<MI_MenuStore>();
         var ui = go.Add<MI_StoreUI>();
         var t = go.transform;
-        s.StoreAds = go.Add<MI_StoreAds>();
+        s.StoreAds = New<MI_StoreAds>("StoreAds", null);    // always active: the offer wall plays its video before the store was ever shown
         s.PlayerStoreCamera = new[] { storeCam };
         s.parentForPlayer = spot;
         s.UI = ui;

@@ -25,6 +25,22 @@ public class MI_StoreUI : MonoBehaviour
 
     private Player player { get { return MI_Menu.Link.Store.Player; } }
 
+    void OnEnable()
+    {
+        GameInterfaceDelegates.OnImproveParamsUpdate += OnImproveParamsUpdate;
+    }
+
+    void OnDisable()
+    {
+        GameInterfaceDelegates.OnImproveParamsUpdate -= OnImproveParamsUpdate;
+    }
+
+    // Прокачка параметра: итоговые параметры обновляются сразу
+    private void OnImproveParamsUpdate(ImproveParams.ImproveParamTypes type)
+    {
+        UpdateAllTextSkinParams();
+    }
+
     #region Drums
     public void FillDrums(MI_MenuStore.eDrumTab tab)
     {

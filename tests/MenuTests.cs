@@ -152,16 +152,24 @@ public class MenuTests
         Assert.False(PlayerPrefs.HasKey("OfferWall_ShowFreq"));
     }
 
-    [Theory]
-    [InlineData("ButGet", "OfferWallClickOnGet()")]
-    [InlineData("ButBuy", "OfferWallClickOnBuy()")]
-    public void OfferWallButtonsLogTheirClickAndClose(string button, string logged)
+    // Get pays the store's DNA video; Buy leaves the menu for the store's starter-pack tab (billing stays unpaid).
+    [Fact]
+    public void OfferWallGetPaysTheDnaVideoAndBuyOpensTheStarterPackTab()
     {
         Scene.Open();
         MI_Menu.Link.OfferWall.Show();
-        Click("Canvas/OfferWall/" + button);
-        Assert.Equal(logged, LastEvent);
+        Click("Canvas/OfferWall/ButGet");
+        Assert.Contains("OfferWallClickOnGet()", FirebaseAnalytics.Logged);
+        Assert.Equal(GameConstants.MaxRewardDNAForAds, PlayerPrefs.GetInt("Data_DNA"));
         Assert.False(Shown("Canvas/OfferWall"));
+
+        MI_Menu.Link.OfferWall.Show();
+        Click("Canvas/OfferWall/ButBuy");
+        Assert.Equal("OfferWallClickOnBuy()", LastEvent);
+        Assert.False(Shown("Canvas/OfferWall"));
+        Assert.False(Shown("Canvas/MainMenu"));
+        Assert.True(Shown("Canvas/Store/InAppPurchase/Tabs/Currency/ButStarterPack"));
+        Assert.Equal(GameConstants.MaxRewardDNAForAds, PlayerPrefs.GetInt("Data_DNA"));
     }
 
     // ---- Job 2: game-mode choice ----

@@ -290,10 +290,10 @@ public class StoreTests
     }
 
     [Theory]
-    [InlineData(ImproveParams.ImproveParamTypes.Damage, "Damage", "1", Ach.Wrestler)]
-    [InlineData(ImproveParams.ImproveParamTypes.MaxHealth, "Health", "5", Ach.Athlete)]
-    [InlineData(ImproveParams.ImproveParamTypes.Speed, "Speed", "0.2", Ach.Sprinter)]
-    public void AStatUpgradeShowsItsGainSpendsALvlPointAndSavesIt(ImproveParams.ImproveParamTypes type, string name, string gain, Ach achievement)
+    [InlineData(ImproveParams.ImproveParamTypes.Damage, "Damage", "1", "21", Ach.Wrestler)]
+    [InlineData(ImproveParams.ImproveParamTypes.MaxHealth, "Health", "5", "105", Ach.Athlete)]
+    [InlineData(ImproveParams.ImproveParamTypes.Speed, "Speed", "0.2", "7.2", Ach.Sprinter)]
+    public void AStatUpgradeShowsItsGainSpendsALvlPointAndSavesIt(ImproveParams.ImproveParamTypes type, string name, string gain, string shown, Ach achievement)
     {
         Open(0, lvl: 1);
         Store.ClickOnBuyImproveParams((int)type);
@@ -301,6 +301,7 @@ public class StoreTests
             "\n</color>for <color=#0180b5cc>1</color> <sprite name=LVLIcon>?", DialogText);
         Ok();
         Assert.Equal(0, LVL);
+        Assert.Equal(shown, Store.UI.txtParams[(int)type].text);              // at once, not on the next opening
         Assert.Equal(1, PlayerPrefs.GetInt("Data_Improve_" + type));
         Assert.Equal(1, P.AchievementData.GetProgress(achievement));
 
