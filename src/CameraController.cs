@@ -83,7 +83,6 @@ public class CameraController : MonoBehaviour
 
     void ResetLastHitObjectMaterial(GameObject actualHit)
     {
-        if (actualHit == null)  return;
         if (lastHitObject == null) return;
         if (actualHit == lastHitObject)  return;        
         else

@@ -64,7 +64,7 @@ public class FoodManager : MonoBehaviour
 			// New objects are parked off-map at x = -100 until they are spawned.
 			GameObject newFood = Instantiate(FoodPrefab,
 				new Vector3(-100, 0, 0),
-				new Quaternion(0, 0, 0, 0));
+				Quaternion.identity);
 			newFood.transform.SetParent(TFoodContainer);
 			poolFood.Add(newFood.GetComponent<Food>());
 		}
@@ -79,7 +79,7 @@ public class FoodManager : MonoBehaviour
 		{
 			GameObject newFood = Instantiate(FoodPrefab,
 				new Vector3(-100, 0, 0),
-				new Quaternion(0, 0, 0, 0));
+				Quaternion.identity);
 			newFood.transform.SetParent(tCemeteryFoodContainer);
 			Food fd = newFood.GetComponent<Food>();
 			fd.FoodType = fType.Cemetery;

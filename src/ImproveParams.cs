@@ -165,6 +165,11 @@ public class ImproveParams {
 
                     skinValue = 0;
                 }
+                else {
+                    // Without a weapon there is no weapon damage to improve, so the gain is 0.
+                    basicValue = 0;
+                    skinValue = 0;
+                }
 
                 formulaCoef = WeaponsManager.Link.ImproveCoef;
                 normalCoef = WeaponsManager.Link.ImproveNormalCoef;

@@ -50,6 +50,11 @@ using UnityEngine.UI;
         RemoteSettings.Updated += HandleRemoteUpdate;                                                                      //подключение к делегату удаленных настроек - чтобы обновлять призы сундука
     }
 
+    void OnDestroy()
+    {
+        RemoteSettings.Updated -= HandleRemoteUpdate;
+    }
+
     //обработчик обновления параметров удаленного сервера
     private void HandleRemoteUpdate()
     {

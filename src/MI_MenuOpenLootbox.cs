@@ -237,14 +237,14 @@ public class MI_MenuOpenLootbox : MonoBehaviour, IMenu
 
 
 
-        // Runs the same animations 3.5 times faster; OpenLootbox sets it back to 1.
-        AnimatorActionObject.animator.speed = 3.5f;
-        isAutoOpen = true;
-
         int newType = data.GetNextLootbox(OpenLootboxType);//getting next type
 
         if (newType != -1)
         {
+            // Runs the same animations 3.5 times faster; OpenLootbox sets it back to 1.
+            AnimatorActionObject.animator.speed = 3.5f;
+            isAutoOpen = true;
+
             data.Open((LootboxManager.eType)newType); //open lootbox
             SetLootboxMesh(newType);
 
@@ -453,6 +453,7 @@ public class MI_MenuOpenLootbox : MonoBehaviour, IMenu
                 {
                     HideLootbox();
                     isAutoOpen = false;
+                    isLootBoxHadCards = false;
                     return;
                 }
 
@@ -492,6 +493,7 @@ public class MI_MenuOpenLootbox : MonoBehaviour, IMenu
         if(isAutoOpen == true)
         {
             OnPrizeCardStartHide();
+            isLootboxShowedCard = false;
         }
     }
 

@@ -27,11 +27,11 @@ public class MI_StoreCurrencyExchange : MonoBehaviour
 	/// </summary>
 	public void exchangeLVLToDNA(int sign)
 	{
+		// Switching direction starts the amount again from 0, as it is counted in other units.
+		if (PlayerPrefs.GetInt("Exchange_Type") != 1) PlayerPrefs.DeleteKey("Exchange_Point");
 		PlayerPrefs.SetInt("Exchange_Type", 1);
 		if (sign == 0)
 		{
-			// Switching direction keeps the previous Exchange_Point value, so the amount is not
-			// reset.
 			PlayerPrefs.SetInt("Exchange_Point", PlayerPrefs.GetInt("Exchange_Point") - 1000);
 		}
 		else
@@ -50,6 +50,7 @@ public class MI_StoreCurrencyExchange : MonoBehaviour
 
 	public void exchangeDNAToLVL(int sign)
 	{
+		if (PlayerPrefs.GetInt("Exchange_Type") != 2) PlayerPrefs.DeleteKey("Exchange_Point");
 		PlayerPrefs.SetInt("Exchange_Type", 2);
 		if (sign == 0)
 		{

@@ -561,9 +561,8 @@ public class MonsterSkin
 
                         if (index != -1)
                         {
-                            // Called without isTryOn, so a previewed part becomes the worn part
-                            // and is saved for a Player.
-                            PutOnForeLimbs(cat, type, index);
+                            // Put on as a preview, so it is shown but neither worn nor saved.
+                            PutOnForeLimbs(cat, type, index, true);
                         }
                         else
                         {
@@ -577,7 +576,7 @@ public class MonsterSkin
 
                         if (index != -1)
                         {
-                            PutOnBody(cat, type, index);
+                            PutOnBody(cat, type, index, true);
                         }
                         else
                         {
@@ -591,7 +590,7 @@ public class MonsterSkin
 
                         if (index != -1)
                         {
-                            PutOnHindLimbs(cat, type, index);
+                            PutOnHindLimbs(cat, type, index, true);
                         }
                         else
                         {
@@ -604,7 +603,7 @@ public class MonsterSkin
                     case 3:
                         if (index != -1)
                         {
-                            PutOnMisc(cat, type, index);
+                            PutOnMisc(cat, type, index, true);
                         }
                         else
                         {

@@ -188,7 +188,10 @@ public class Player : Monster
 
         MonsterStatus = eMonsterStatus.Death;
         gameObject.SetActive(false);
-        Weapon.HideWeapon();
+        if (Weapon != null)
+        {
+            Weapon.HideWeapon();
+        }
     }
 
     public void OnPlayerKillEnemy(Monster attacker, Monster victim)

@@ -37,6 +37,10 @@ public class RemoteSettingsMonster : MonoBehaviour {
 		RemoteSettings.Updated += HandleRemoteUpdate;
 	}
 
+	void OnDestroy() {
+		RemoteSettings.Updated -= HandleRemoteUpdate;
+	}
+
 	void HandleRemoteUpdate() {
 		FillSkinParam("SkinParam_BodyDamage", MonsterSkin.eSkinElement.Body);
 		FillSkinParam("SkinParam_BodyHealth", MonsterSkin.eSkinElement.Body);
@@ -142,9 +146,8 @@ public class RemoteSettingsMonster : MonoBehaviour {
 				iElement = 0;
 			}
 
-			// This compares the type index against the elements-per-type count, so the category
-			// only rolls over when that count of types has been filled.
-			if(iType == GameConstants.FORM_COUNT_ELEMENTS_IN_TYPE) {
+			// The category rolls over once all its types have been filled.
+			if(iType == GameConstants.FORM_COUNT_TYPES_IN_CATEGORY) {
 				iCategory++;
 				iType = 0;
 				iElement = 0;

@@ -85,6 +85,7 @@ public class StoreDrumScrolling : MonoBehaviour
         _DrumOffset = 0f;
         _CursorStartPosition = Vector2.zero;
         _DrumPosition = 0f;
+        IsScrollToOneStep = false;
     }
 
     public void ScrollOnOneStep(bool isDown)

@@ -38,6 +38,10 @@ public class TrapBuffRock : WorldObjectSpawner, ITrap, IGoalObject {
 		RemoteSettings.Updated -= LoadRemoteSettings;
 	}
 
+	void OnDestroy() {
+		RemoteSettings.Updated -= LoadRemoteSettings;
+	}
+
 	public void Spawn() {
 		ActivateRock();
 
@@ -89,10 +93,11 @@ public class TrapBuffRock : WorldObjectSpawner, ITrap, IGoalObject {
 			DeActivateRock();
 		} else if(other.collider.tag == "Slider") {
 			DeActivateRock();
+		} else {
+			// Ground, walls and other objects leave the rock active and raise no event.
+			return;
 		}
 
-		// Fires on every collision while active, including from untagged objects that leave the
-		// rock active.
 		Delegates.OnGoalWasDestroyed(this, null);
 	}
 

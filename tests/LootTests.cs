@@ -110,6 +110,11 @@ public class LootTests
         Assert.False(Player.LootboxData.IsPlayerHaveAnyLootbox());
         Assert.Equal(0, Player.LootboxData.GetCountCardInOppenedLootbox());
         Assert.Equal("All your loot boxes are empty", Lootbox.txtInformationText.text);
+
+        Click(Lootbox.ClickOnOpenAllLootboxes);             // with no box left, open all starts nothing
+        Click(dialog.OnClickAcceptOffer);
+        Click(Lootbox.ClickOnOpenAllLootboxes);             // so it can still be asked again
+        Assert.True(dialog.objDialogPanel.activeSelf);
         Assert.Empty(EngineHost.Errors);
     }
 

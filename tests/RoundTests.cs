@@ -301,7 +301,15 @@ public class RoundTests
         var p = P;
         var rock = Go("Traps/BuffRock").GetComponent<TrapBuffRock>();
         var buffs = (Buffs.eType[])Enum.GetValues(typeof(Buffs.eType));
+        int used = 0;
+        Action<SporeAI.IGoalObject, object> count = (g, o) => { if (g == rock) used++; };
+        SporeAI.Delegates.OnGoalWasDestroyed += count;
+        Touch(rock.gameObject, Go("Obstacle"));                           // a wall leaves it active and tells no bot
+        Assert.True(rock.isActive);
+        Assert.Equal(0, used);
         Touch(rock.gameObject, p.gameObject);
+        SporeAI.Delegates.OnGoalWasDestroyed -= count;
+        Assert.Equal(1, used);
         Assert.Single(buffs, b => p.Buffs.IsBuffActive(b));
         Assert.Equal(GameConstants.defaultBuffBonusDNA, DNA);
         Assert.Equal(1, p.AchievementData.GetProgress(Achievement.eType.Mason));

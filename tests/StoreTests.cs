@@ -235,6 +235,13 @@ public class StoreTests
     public void AWeaponIsBoughtUsedAndATriedOneIsPutBackOnLeavingTheTab()
     {
         Open(1, dna: 1000);
+        // A remote update with more values than meshes uses the first ones and still reads every weapon.
+        string remote = System.IO.Path.GetTempFileName();
+        System.IO.File.WriteAllText(remote, System.IO.File.ReadAllText(Program.RemoteFile())
+            .Replace("Gloves_Damage=10-12-14", "Gloves_Damage=10-12-14-16").Replace("Stick_Damage=22-25-28", "Stick_Damage=22-25-30"));
+        EngineHost.LoadRemoteSettings(remote);
+        Assert.Equal(14f, Weapons.WeaponsManager.Link.Guns[(int)Weapons.WeaponsManager.eType.Gloves].Params[2].Damage);
+        Assert.Equal(30f, Weapons.WeaponsManager.Link.Guns[(int)Weapons.WeaponsManager.eType.Stick].Params[2].Damage);
         Mesh Gun() => P.Weapon.GetComponent<SkinnedMeshRenderer>().sharedMesh;
         P.LootboxData.AddWeaponDiscount(new Weapons.WeaponType(Weapons.WeaponsManager.eType.Gloves, 1), 2);
         Assert.Equal(5000, Weapons.WeaponsManager.Link.Guns[(int)Weapons.WeaponsManager.eType.Fun].Params[2].Cost);
@@ -329,6 +336,7 @@ public class StoreTests
 
         x.openExchangeMenu();
         EngineHost.RunFrames(1);
+        x.exchangeLVLToDNA(1);                                                   // the other way starts again from 0
         x.exchangeDNAToLVL(1);
         Assert.Equal("It costs: 1500 <sprite name=DNAIcon>", x.txtCosts.text);
         x.exchangeMenuAccept();

@@ -45,34 +45,34 @@ namespace Weapons
 					Guns[t].Params[j] = new WeaponParams();
 
 				// Keys use the enum name for index t, so index 0 reads "Gloves_Damage". Guns must
-				// be ordered like eType. Value j applies to mesh j.
+				// be ordered like eType. Value j applies to mesh j; values past the last mesh are ignored.
 				float[] tmpF = Helper.ReadDataFromStringToFloat(RemoteSettings.GetString(((eType)t) + "_Damage"));
-				for (int j = 0; j < tmpF.Length; j++)
+				for (int j = 0; j < tmpF.Length && j < Guns[t].Params.Length; j++)
 				{
 					Guns[t].Params[j].Damage = tmpF[j];
 				}
 
 				Debug.Log(((eType)t) + RemoteSettings.GetString(((eType)t) + "_Cost"));
 				int[] tmpI = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_Cost"));
-				for (int j = 0; j < tmpI.Length; j++)
+				for (int j = 0; j < tmpI.Length && j < Guns[t].Params.Length; j++)
 				{
 					Guns[t].Params[j].Cost = tmpI[j];
 				}
 
 				tmpI = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_ImpactOnMaxHealth"));
-				for (int j = 0; j < tmpI.Length; j++)
+				for (int j = 0; j < tmpI.Length && j < Guns[t].Params.Length; j++)
 				{
 					Guns[t].Params[j].ImpactOnMaxHealth = tmpI[j];
 				}
 
 				tmpI = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_ImpactOnSpeed"));
-				for (int j = 0; j < tmpI.Length; j++)
+				for (int j = 0; j < tmpI.Length && j < Guns[t].Params.Length; j++)
 				{
 					Guns[t].Params[j].ImpactOnSpeed = tmpI[j];
 				}
 
 				tmpI = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_ImpactOnDamage"));
-				for (int j = 0; j < tmpI.Length; j++)
+				for (int j = 0; j < tmpI.Length && j < Guns[t].Params.Length; j++)
 				{
 					Guns[t].Params[j].ImpactOnDamage = tmpI[j];
 				}
