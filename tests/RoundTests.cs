@@ -302,7 +302,7 @@ public class RoundTests
         var rock = Go("Traps/BuffRock").GetComponent<TrapBuffRock>();
         var buffs = (Buffs.eType[])Enum.GetValues(typeof(Buffs.eType));
         int used = 0;
-        Action<SporeAI.IGoalObject, object> count = (g, o) => { if (g == rock) used++; };
+        Action<SporeAI.IGoalObject, object> count = (g, o) => { if (ReferenceEquals(g, rock)) used++; };
         SporeAI.Delegates.OnGoalWasDestroyed += count;
         Touch(rock.gameObject, Go("Obstacle"));                           // a wall leaves it active and tells no bot
         Assert.True(rock.isActive);
