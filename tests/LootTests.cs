@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -166,15 +165,13 @@ public class LootTests
         int dnaMin, int dnaMax, int lvlMin, int lvlMax, int skinMin, int skinMax)
     {
         Scene.Open();
-        var file = Path.GetTempFileName();
-        File.WriteAllText(file, File.ReadAllText(Program.RemoteFile()) + $"\nChest_PrizesRangeDNA={dnaRange}\nChest_PrizesRangeLVLPoints={lvlRange}\nChest_PrizesRangeSkinElem={skinRange}\n");
         UnityEngine.Random.InitState(1);
         var seen = new bool[3];
         for (int i = 0; i < 20; i++)
         {
             PlayerPrefs.DeleteKey("DailyReward_NextTime");
             Click(MI_Menu.Link.Main.ClickOnDailyReward);
-            if (i == 0) EngineHost.LoadRemoteSettings(file);
+            if (i == 0) Scene.UpdateRemote("Chest_PrizesRangeDNA=" + dnaRange, "Chest_PrizesRangeLVLPoints=" + lvlRange, "Chest_PrizesRangeSkinElem=" + skinRange);
             int dna = Player.PlayerData.GetPlayerDNA(), lvl = Player.PlayerData.GetPlayerLVLPoints();
             Chest.TapToChest();
             var skin = LootboxManager.Link.GetActualPrizeSkinElement();
@@ -188,7 +185,6 @@ public class LootTests
             if (type == 2) Assert.InRange(Player.LootboxData.GetSkinElementDiscount(part, skin) - cards, skinMin, skinMax);
             Assert.Equal(-1, PlayerPrefs.GetInt("LootboxPrize_Value"));
         }
-        File.Delete(file);
         Assert.All(seen, Assert.True);
     }
 

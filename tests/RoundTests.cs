@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using CnControls;
 using UnityEngine;
@@ -547,13 +546,7 @@ public class RoundTests
         Assert.Equal(2000, skin[1].Body[1].CostDNA);                       // SkinParam_BodyCost, 5th value
         Assert.Equal(4, skin[0].HindLimbs[2].SpeedImpact);
 
-        string file = Path.GetTempFileName();
-        File.WriteAllLines(file, File.ReadAllLines(Program.RemoteFile())
-            .Select(l => l.StartsWith("Monster_BasicSpeed=") ? "Monster_BasicSpeed=9" : l)
-            .Select(l => l.StartsWith("SkinParam_BodyHealth=") ? "SkinParam_BodyHealth=1-2-3-4-5-6-7-8-9-10" : l)
-            .Select(l => l.StartsWith("Food_PercentHP=") ? "Food_PercentHP=20" : l));
-        EngineHost.LoadRemoteSettings(file);
-        File.Delete(file);
+        Scene.UpdateRemote("Monster_BasicSpeed=9", "SkinParam_BodyHealth=1-2-3-4-5-6-7-8-9-10", "Food_PercentHP=20");
 
         Assert.Equal(9f, P.GetActualSpeed());
         Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9 }, skin.SelectMany(t => t.Body).Select(e => e.MaxHealthImpact));

@@ -236,10 +236,7 @@ public class StoreTests
     {
         Open(1, dna: 1000);
         // A remote update with more values than meshes uses the first ones and still reads every weapon.
-        string remote = System.IO.Path.GetTempFileName();
-        System.IO.File.WriteAllText(remote, System.IO.File.ReadAllText(Program.RemoteFile())
-            .Replace("Gloves_Damage=10-12-14", "Gloves_Damage=10-12-14-16").Replace("Stick_Damage=22-25-28", "Stick_Damage=22-25-30"));
-        EngineHost.LoadRemoteSettings(remote);
+        Scene.UpdateRemote("Gloves_Damage=10-12-14-16", "Stick_Damage=22-25-30");
         Assert.Equal(14f, Weapons.WeaponsManager.Link.Guns[(int)Weapons.WeaponsManager.eType.Gloves].Params[2].Damage);
         Assert.Equal(30f, Weapons.WeaponsManager.Link.Guns[(int)Weapons.WeaponsManager.eType.Stick].Params[2].Damage);
         Mesh Gun() => P.Weapon.GetComponent<SkinnedMeshRenderer>().sharedMesh;
