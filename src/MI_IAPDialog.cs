@@ -14,9 +14,9 @@ public class MI_IAPDialog : DialogMenuController
     {
         // Hides the store's player preview cameras while the dialog is open. This method does not
         // turn them back on.
-        foreach (GameObject i in MI_Menu.Link.Store.PlayerStoreCamera)
+        foreach (GameObject camera in MI_Menu.Link.Store.PlayerStoreCamera)
         {
-            i.SetActive(false);
+            camera.SetActive(false);
         }
 
         ShowDialogMenu(dialogText, actualOffer, isActiveOk, isActiveCancel);

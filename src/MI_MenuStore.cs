@@ -151,11 +151,11 @@ public class MI_MenuStore : MonoBehaviour, IMenu
         UI.ResetSkinParamsImpactText();
         UI.SetButtonText("PLAY");
         
-        // Tab 4 is Abilities; the description is shown for the drum in slot 0 of that panel.
-        if((int) tabID == 4){
+        // The description is shown for the drum in slot 0 of the Abilities panel.
+        if(tabID == (int)eDrumTab.Abilities){
         UI.AcceptTextAbilityDescription(UI.PanelDrums[tabID].Drum[0]);
         }
-        else if(tabID == 0){
+        else if(tabID == (int)eDrumTab.AllSkinElements){
 
             // The all-skins tab holds one drum per sub-skin tab, so each is filled in turn. Body
             // is then left as the current sub-tab.
@@ -168,13 +168,13 @@ public class MI_MenuStore : MonoBehaviour, IMenu
 
 
         }
-        else if((int) tabID == 5){
+        else if(tabID == (int)eDrumTab.Hats){
             UI.FillDrums((eDrumTab)tabID);
         }
-        else if((int) tabID == 6){
+        else if(tabID == (int)eDrumTab.Bodies){
             UI.FillDrums((eDrumTab)tabID);
         }
-        else if((int) tabID == 7){
+        else if(tabID == (int)eDrumTab.Clothes){
             UI.FillDrums((eDrumTab)tabID);
         }
         
@@ -239,14 +239,14 @@ public class MI_MenuStore : MonoBehaviour, IMenu
                     // 0 (DNA).
                     if (Player.PlayerData.GetPlayerDNA() >= element.CostDNA) {
                         ActualWannaBuyElement = element;
-                        Dialog.Show("Do you really want to buy this ability for <color=#0180b5cc>" + ActualDrum.GetDNACostActualSelectedElement() + "</color> <sprite name=DNAIcon>?", 1);
+                        Dialog.Show("Do you really want to buy this ability for <color=#0180b5cc>" + ActualDrum.GetDNACostActualSelectedElement() + "</color> <sprite name=DNAIcon>?", (int)MI_StoreInfoDialog.eActualDialog.BuyElement);
                     }
                     else {
                         ShowNoEnoughMenu(element.CostDNA, 0);
                     }
                 }
                 else {
-                    Dialog.Show("This ability is not available. Please buy all previous abilities to unlock it", 2, false, true);
+                    Dialog.Show("This ability is not available. Please buy all previous abilities to unlock it", (int)MI_StoreInfoDialog.eActualDialog.NotAvailable, false, true);
                 }
                 return;
             }
@@ -277,14 +277,14 @@ public class MI_MenuStore : MonoBehaviour, IMenu
                     // cost.
                     if (Player.PlayerData.GetPlayerDNA() >= weapon.GetDNACost() && Player.PlayerData.GetPlayerLVLPoints() >= weapon.GetLVLPointsCost()) {
                         ActualWannaBuyElement = weapon;
-                        Dialog.Show("Do you really want to buy this weapon for <color=#0180b5cc>" + ActualDrum.GetDNACostActualSelectedElement() + "</color> <sprite name=DNAIcon>", 1);
+                        Dialog.Show("Do you really want to buy this weapon for <color=#0180b5cc>" + ActualDrum.GetDNACostActualSelectedElement() + "</color> <sprite name=DNAIcon>", (int)MI_StoreInfoDialog.eActualDialog.BuyElement);
                     }
                     else {
                         ShowNoEnoughMenu(weapon.GetDNACost(), 0);
                     }
                 }
                 else {
-                    Dialog.Show("This gun is not available. Please buy all previous weapons to unlock it", 2, false, true);
+                    Dialog.Show("This gun is not available. Please buy all previous weapons to unlock it", (int)MI_StoreInfoDialog.eActualDialog.NotAvailable, false, true);
                 }
                 return;
             }
@@ -321,14 +321,14 @@ public class MI_MenuStore : MonoBehaviour, IMenu
 
                     if (Player.PlayerData.GetPlayerDNA() >= resultCost) {
                         ActualWannaBuyElement = data;
-                        Dialog.Show("Do you really want to buy this element for <color=#0180b5cc>" + resultCost + "</color> <sprite name=DNAIcon>?", 1);
+                        Dialog.Show("Do you really want to buy this element for <color=#0180b5cc>" + resultCost + "</color> <sprite name=DNAIcon>?", (int)MI_StoreInfoDialog.eActualDialog.BuyElement);
                     }
                     else {
                         ShowNoEnoughMenu(resultCost, 0);
                     }
                 }
                 else {
-                    Dialog.Show("This item is not available. Please buy all previous forms to unlock it", 2, false, true);
+                    Dialog.Show("This item is not available. Please buy all previous forms to unlock it", (int)MI_StoreInfoDialog.eActualDialog.NotAvailable, false, true);
                 }
                 return;
             }
@@ -361,14 +361,14 @@ public class MI_MenuStore : MonoBehaviour, IMenu
 
                     if (Player.PlayerData.GetPlayerDNA() >= resultCost) {
                         ActualWannaBuyElement = data;
-                        Dialog.Show("Do you really want to buy this element for <color=#0180b5cc>" + resultCost + "</color> <sprite name=DNAIcon>?", 1);
+                        Dialog.Show("Do you really want to buy this element for <color=#0180b5cc>" + resultCost + "</color> <sprite name=DNAIcon>?", (int)MI_StoreInfoDialog.eActualDialog.BuyElement);
                     }
                     else {
                         ShowNoEnoughMenu(resultCost, 0);
                     }
                 }
                 else {
-                    Dialog.Show("This item is not available. Please buy all previous forms to unlock it", 2, false, true);
+                    Dialog.Show("This item is not available. Please buy all previous forms to unlock it", (int)MI_StoreInfoDialog.eActualDialog.NotAvailable, false, true);
                 }
                 return;
             }
@@ -401,14 +401,14 @@ public class MI_MenuStore : MonoBehaviour, IMenu
 
                     if (Player.PlayerData.GetPlayerDNA() >= resultCost) {
                         ActualWannaBuyElement = data;
-                        Dialog.Show("Do you really want to buy this element for <color=#0180b5cc>" + resultCost + "</color> <sprite name=DNAIcon>?", 1);
+                        Dialog.Show("Do you really want to buy this element for <color=#0180b5cc>" + resultCost + "</color> <sprite name=DNAIcon>?", (int)MI_StoreInfoDialog.eActualDialog.BuyElement);
                     }
                     else {
                         ShowNoEnoughMenu(resultCost, 0);
                     }
                 }
                 else {
-                    Dialog.Show("This item is not available. Please buy all previous forms to unlock it", 2, false, true);
+                    Dialog.Show("This item is not available. Please buy all previous forms to unlock it", (int)MI_StoreInfoDialog.eActualDialog.NotAvailable, false, true);
                 }
                 return;
             }
@@ -451,14 +451,14 @@ public class MI_MenuStore : MonoBehaviour, IMenu
 
                     if (Player.PlayerData.GetPlayerDNA() >= resultCost) {
                         ActualWannaBuyElement = data;
-                        Dialog.Show("Do you really want to buy this element for <color=#0180b5cc>" + resultCost + "</color> <sprite name=DNAIcon>?", 1);
+                        Dialog.Show("Do you really want to buy this element for <color=#0180b5cc>" + resultCost + "</color> <sprite name=DNAIcon>?", (int)MI_StoreInfoDialog.eActualDialog.BuyElement);
                     }
                     else {
                         ShowNoEnoughMenu(resultCost, 0);
                     }
                 }
                 else {
-                    Dialog.Show("This item is not available. Please buy all previous forms to unlock it", 2, false, true);
+                    Dialog.Show("This item is not available. Please buy all previous forms to unlock it", (int)MI_StoreInfoDialog.eActualDialog.NotAvailable, false, true);
                 }
                 return;
             }
@@ -580,7 +580,7 @@ public class MI_MenuStore : MonoBehaviour, IMenu
         StoreAds.rewardForAdsType = currencyid;
         ShowSubMenu(eSubMenu.NoEnoughMoney);
 
-        MI_StoreSub_NoEnoughMoney menu = SubMenu[0].GetComponent<MI_StoreSub_NoEnoughMoney>();
+        MI_StoreSub_NoEnoughMoney menu = SubMenu[(int)eSubMenu.NoEnoughMoney].GetComponent<MI_StoreSub_NoEnoughMoney>();
         
         string currencyIconName = "";
         if (currencyid == 0) currencyIconName = "DNAIcon"; else currencyIconName = "LVLIcon";
@@ -601,7 +601,7 @@ public class MI_MenuStore : MonoBehaviour, IMenu
             menu.SetButtonPurchaseText("Purchase\n<size=20>(Get 5+ <sprite name=" + currencyIconName + ">)</size>");
         }
         // The cost label is found by tag inside the not-enough panel.
-        SubMenu[0].transform.FindComponentInChildWithTag<TMPro.TextMeshProUGUI>("TextCost").text = needCost + " <sprite name=" + currencyIconName + ">";
+        SubMenu[(int)eSubMenu.NoEnoughMoney].transform.FindComponentInChildWithTag<TMPro.TextMeshProUGUI>("TextCost").text = needCost + " <sprite name=" + currencyIconName + ">";
         
         
     }
@@ -637,7 +637,6 @@ public class MI_MenuStore : MonoBehaviour, IMenu
         else {
             ActualWannaBuyImproParams = (ImproveParams.ImproveParamTypes)typeID;
 
-            string val = "0";
             string TypeName = string.Empty;
 
             switch (ActualWannaBuyImproParams) {
@@ -655,21 +654,21 @@ public class MI_MenuStore : MonoBehaviour, IMenu
                     break;
             }
 
-            val = Math.Round(Player.ImproveParam.GetImproveValue(ActualWannaBuyImproParams, -999, 1) - Player.ImproveParam.GetImproveValue(ActualWannaBuyImproParams, -999, 0), 1) + "";
+            string val = Math.Round(Player.ImproveParam.GetImproveValue(ActualWannaBuyImproParams, -999, 1) - Player.ImproveParam.GetImproveValue(ActualWannaBuyImproParams, -999, 0), 1) + "";
 
             Dialog.Show("Do you really want to improve <color=#0180b5cc>" + TypeName + "</color> by <color=#0180b5cc>" + val + "\n</color>for <color=#0180b5cc>" +
-                Player.ImproveParam.ImproveParamCost + "</color> <sprite name=LVLIcon>?", 3);
+                Player.ImproveParam.ImproveParamCost + "</color> <sprite name=LVLIcon>?", (int)MI_StoreInfoDialog.eActualDialog.BuyImproveParams);
         }
     }
 
     /// <summary>
-    /// The order matters: Show activates the store, ShowSubMenu(1) opens InAppPurchase, and then
+    /// The order matters: Show activates the store, ShowSubMenu opens InAppPurchase, and then
     /// the tab is selected.
     /// </summary>
     public void OpenInAppPurchaseMenu (int tabID)
     {
         Show();
-        ShowSubMenu(1);
+        ShowSubMenu(eSubMenu.InAppPurchase);
         subPurchaseMenu.ClickOnTab(tabID);
     }
 
@@ -734,15 +733,9 @@ public class MI_MenuStore : MonoBehaviour, IMenu
     /// <param name="newParams">Sum of impacts after</param>
     public float GetSkinElementDifferenceParams (ImproveParams.ImproveParamTypes type, int newParams)
     {
-        float previousSumParam = 0;
-        float nextSumParam = 0;
-        float diferenceParam = 0;
+        float previousSumParam = Player.ImproveParam.GetImproveValue(type, -999, 0);
+        float nextSumParam = Player.ImproveParam.GetImproveValue(type, newParams, 0);
 
-        previousSumParam = Player.ImproveParam.GetImproveValue(type, -999, 0);
-        nextSumParam = Player.ImproveParam.GetImproveValue(type, newParams, 0);
-
-        diferenceParam = nextSumParam - previousSumParam;
-
-        return diferenceParam;
+        return nextSumParam - previousSumParam;
     }
 }

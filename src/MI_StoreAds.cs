@@ -106,7 +106,7 @@ public class MI_StoreAds : MonoBehaviour
     public int GetCountRewardForAds(int currencyID)
     {
         int nowTime = (int)(System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds;
-        int creditsCount = 0;
+        int creditsCount;
         if (currencyID == 0)
         {
             // Once the cooldown has passed, the full amount is given and the repeat counter is

@@ -81,7 +81,7 @@ public class StoreDrum : MonoBehaviour
         {
             if (Cell[drumElement].img == null) { continue; }
 
-            int parseElementID = drumElement - 2 + offset;
+            int parseElementID = drumElement - (int)eDrumElement.Middle + offset;
             if (parseElementID >= 0 && parseElementID < dataElement.Count)
             {
                 Cell[drumElement].img.sprite = dataElement[parseElementID].GetIcon();
@@ -146,15 +146,15 @@ public class StoreDrum : MonoBehaviour
 
             if (discount > 0 && !_player.Skin.IsElementBought(msElement.PartType, msElement.Category, msElement.Type, msElement.Identifier))
             {
-                Cell[2].objCards.SetActive(true);
-                Cell[2].txtDiscount.gameObject.SetActive(true);
-                Cell[2].txtDiscount.text = "-" + (discount * 10).ToString() + "%";
-                Cell[2].txtCardsCount.text = discount.ToString();
+                Cell[(int)eDrumElement.Middle].objCards.SetActive(true);
+                Cell[(int)eDrumElement.Middle].txtDiscount.gameObject.SetActive(true);
+                Cell[(int)eDrumElement.Middle].txtDiscount.text = "-" + (discount * 10).ToString() + "%";
+                Cell[(int)eDrumElement.Middle].txtCardsCount.text = discount.ToString();
             }
             else
             {
-                Cell[2].objCards.SetActive(false);
-                Cell[2].txtDiscount.gameObject.SetActive(false);
+                Cell[(int)eDrumElement.Middle].objCards.SetActive(false);
+                Cell[(int)eDrumElement.Middle].txtDiscount.gameObject.SetActive(false);
             }
         }
         else if (dataElement[actualSelectElement] is Weapons.WeaponType)
@@ -165,15 +165,15 @@ public class StoreDrum : MonoBehaviour
 
             if (discount > 0 && wpElement.GetStatus() == eElementStatus.NotBought)
             {
-                Cell[2].objCards.SetActive(true);
-                Cell[2].txtDiscount.gameObject.SetActive(true);
-                Cell[2].txtDiscount.text = "-" + (discount * 10).ToString() + "%";
-                Cell[2].txtCardsCount.text = discount.ToString();
+                Cell[(int)eDrumElement.Middle].objCards.SetActive(true);
+                Cell[(int)eDrumElement.Middle].txtDiscount.gameObject.SetActive(true);
+                Cell[(int)eDrumElement.Middle].txtDiscount.text = "-" + (discount * 10).ToString() + "%";
+                Cell[(int)eDrumElement.Middle].txtCardsCount.text = discount.ToString();
             }
             else
             {
-                Cell[2].objCards.SetActive(false);
-                Cell[2].txtDiscount.gameObject.SetActive(false);
+                Cell[(int)eDrumElement.Middle].objCards.SetActive(false);
+                Cell[(int)eDrumElement.Middle].txtDiscount.gameObject.SetActive(false);
             }
         }
     }
@@ -184,7 +184,7 @@ public class StoreDrum : MonoBehaviour
     /// </summary>
     public int GetFirstCellIndex()
     {
-        int index = 2 - GetActualSelectElement();
+        int index = (int)eDrumElement.Middle - GetActualSelectElement();
 
         if (index < 0) { index = 0; }
         return index;
@@ -197,7 +197,7 @@ public class StoreDrum : MonoBehaviour
     /// </summary>
     public void UpdateElementData(int elementID)
     {
-        int cellID = elementID + 2 - GetActualSelectElement();
+        int cellID = elementID + (int)eDrumElement.Middle - GetActualSelectElement();
 
         if (cellID < 0) { cellID = 0; }
         if (cellID >= Cell.Length) { return; }
@@ -366,12 +366,12 @@ public class StoreDrum : MonoBehaviour
         // Сбрасываем все пустые клетки
         if (GetActualSelectElement() == MaximumDrumElement - 2)
         {
-            EmptyElement(4);
+            EmptyElement((int)eDrumElement.Last);
         }
         else if (GetActualSelectElement() == MaximumDrumElement - 1)
         {
-            EmptyElement(3);
-            EmptyElement(4);
+            EmptyElement((int)eDrumElement.UnderMiddle);
+            EmptyElement((int)eDrumElement.Last);
         }
     }
 

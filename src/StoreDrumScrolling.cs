@@ -10,7 +10,7 @@ public class StoreDrumScrolling : MonoBehaviour
 
     private bool _IsDragging = false;
 
-    private StoreDrum DrumInteface;
+    private StoreDrum _drum;
 
     private Vector2 _CursorStartPosition = Vector2.zero;
     private Vector2 _CursorLastPosition = Vector2.zero;
@@ -29,7 +29,7 @@ public class StoreDrumScrolling : MonoBehaviour
     private void Awake()
     {
         _animator = GetComponent<Animator>();
-        DrumInteface = GetComponent<StoreDrum>();
+        _drum = GetComponent<StoreDrum>();
     }
 
     // Начало scrolling
@@ -116,7 +116,7 @@ public class StoreDrumScrolling : MonoBehaviour
 
         // At either end of the list, movement that would go past the end only plays the
         // bounce-back.
-        if ((DrumInteface.GetActualSelectElement() == 0 && _DrumOffset < 0) || (DrumInteface.GetActualSelectElement() == DrumInteface.MaximumDrumElement - 1 && _DrumOffset > 0))
+        if ((_drum.GetActualSelectElement() == 0 && _DrumOffset < 0) || (_drum.GetActualSelectElement() == _drum.MaximumDrumElement - 1 && _DrumOffset > 0))
         {
             IsScrollToOneStep = false;
 
@@ -138,7 +138,7 @@ public class StoreDrumScrolling : MonoBehaviour
                 PlayScrollAnimation();
 
                 // Any movement cancels the try-on of the item leaving the middle.
-                DrumInteface.DeselectTryOnElement(DrumInteface.GetActualSelectElement());
+                _drum.DeselectTryOnElement(_drum.GetActualSelectElement());
             }
             else if (IsScrolledDown() || IsScrolledTop())
             {
@@ -152,7 +152,7 @@ public class StoreDrumScrolling : MonoBehaviour
             // Если произошла смена целого значения с позиции
             if (Mathf.Floor(_DrumPosition) > lastPositionInFloat)
             {
-                DrumInteface.OnChangedSelectedElement(_DrumOffset > 0 ? 1 : -1);
+                _drum.OnChangedSelectedElement(_DrumOffset > 0 ? 1 : -1);
 
                 if (IsScrollToOneStep == true)
                 {
