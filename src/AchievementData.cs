@@ -56,13 +56,13 @@ public class AchievementData
     {
        foreach (Achievement achiev in AchievementsManager.Link.Achievements)
         {
-            AchievementStatus achicach = new AchievementStatus();
+            AchievementStatus status = new AchievementStatus();
 
             //получить имя достижения
-            achicach.Name = achiev.Name;
+            status.Name = achiev.Name;
 
             //получить количество выполненных шагов на данный момент
-            achicach.CompletedSteps = PlayerPrefs.GetInt("Achiev_" + achiev.Name);
+            status.CompletedSteps = PlayerPrefs.GetInt("Achiev_" + achiev.Name);
 
             //Получили ли уже это достижение
             string str = PlayerPrefs.GetString("Achiev_Status_" + achiev.Name);
@@ -70,23 +70,23 @@ public class AchievementData
             if (str.Length > 0)
             {
                 //строку статуса в массив строк
-                string[] starr = str.Split(',');
+                string[] tokens = str.Split(',');
 
-                foreach (string starr_item in starr)
+                foreach (string token in tokens)
                 {
                     // Any token other than "2" or "1" loads as NotReceived.
-                    if (starr_item == "2")
-                        achicach.IsReceived.Add((int)AchievementStatus.ReceivedStatus.ReceivedAndGrabbedBonus);
+                    if (token == "2")
+                        status.IsReceived.Add((int)AchievementStatus.ReceivedStatus.ReceivedAndGrabbedBonus);
                     else
-                        if (starr_item == "1")
-                        achicach.IsReceived.Add((int)AchievementStatus.ReceivedStatus.Received);
+                        if (token == "1")
+                        status.IsReceived.Add((int)AchievementStatus.ReceivedStatus.Received);
                     else
-                        achicach.IsReceived.Add((int)AchievementStatus.ReceivedStatus.NotReceived);
+                        status.IsReceived.Add((int)AchievementStatus.ReceivedStatus.NotReceived);
                 }
             }
             
             //добавим достижение в список
-            Achievement.Add(achicach);
+            Achievement.Add(status);
         }       
     }
 
@@ -137,10 +137,10 @@ public class AchievementData
         else
         {
             //выдача с уровнем
-            List<int> levls = AchievementsManager.Link.Achievements[(int)Achiev].LevelValue;
-            for (int i = 0; i < levls.Count; i++)
+            List<int> levelValues = AchievementsManager.Link.Achievements[(int)Achiev].LevelValue;
+            for (int i = 0; i < levelValues.Count; i++)
             {
-                if (achiev.CompletedSteps >= levls[i])
+                if (achiev.CompletedSteps >= levelValues[i])
                     if (!achiev.IsAlreadyReceived(Achiev, i)) Give(Achiev, i);
             }
         }
@@ -178,13 +178,13 @@ public class AchievementData
     void Give(eType Achiev, int level)
     {
         //информация о поученном достижении
-        AchievementStatus a = GetAchievementStatus(Achiev);
+        AchievementStatus status = GetAchievementStatus(Achiev);
 
         // Appends a Received entry rather than writing at index level.
-        a.IsReceived.Add((int)AchievementStatus.ReceivedStatus.Received);
+        status.IsReceived.Add((int)AchievementStatus.ReceivedStatus.Received);
 
         // Saved before the event so listeners see the stored status.
-        SaveAchievement(a);
+        SaveAchievement(status);
 
         //Если для данного достижения выдача награды определена в заданиях, то
         if (AchievementsManager.Link.Achievements[(int)Achiev].LevelValue.Count == 1)
@@ -220,19 +220,19 @@ public class AchievementData
     {
         AchievementStatus achiev = GetAchievementStatus(Achiev);
 
-        int num = 0;
+        int level = 0;
 
         // Highest received level index: levels 0 and 1 received gives 1, and none received gives
         // 0.
         for (int nl = 0; nl < AchievementsManager.Link.Achievements[(int)Achiev].LevelValue.Count; nl++)
         {
-            if (achiev.IsAlreadyReceived(Achiev, nl)) num = nl;
+            if (achiev.IsAlreadyReceived(Achiev, nl)) level = nl;
         }
 
-        if (num >= AchievementsManager.Link.Achievements[(int)Achiev].LevelValue.Count)
-            num = AchievementsManager.Link.Achievements[(int)Achiev].LevelValue.Count - 1;
+        if (level >= AchievementsManager.Link.Achievements[(int)Achiev].LevelValue.Count)
+            level = AchievementsManager.Link.Achievements[(int)Achiev].LevelValue.Count - 1;
 
-        return num;
+        return level;
     }
 
     /// <summary>
@@ -244,19 +244,19 @@ public class AchievementData
     {
         AchievementStatus achiev = GetAchievementStatus(Achiev);
 
-        int num = 0;
+        int nextLevel = 0;
 
         for (int nl = 0; nl < AchievementsManager.Link.Achievements[(int)Achiev].LevelValue.Count; nl++)
         {
             // One past the highest received level, capped at the last index. With 3 levels all
             // received it returns 2.
-            if (achiev.IsAlreadyReceived(Achiev, nl)) num = nl + 1;
+            if (achiev.IsAlreadyReceived(Achiev, nl)) nextLevel = nl + 1;
         }
 
-        if (num >= AchievementsManager.Link.Achievements[(int)Achiev].LevelValue.Count)
-            num = AchievementsManager.Link.Achievements[(int)Achiev].LevelValue.Count - 1;
+        if (nextLevel >= AchievementsManager.Link.Achievements[(int)Achiev].LevelValue.Count)
+            nextLevel = AchievementsManager.Link.Achievements[(int)Achiev].LevelValue.Count - 1;
 
-        return num;
+        return nextLevel;
     }
     #endregion
 }

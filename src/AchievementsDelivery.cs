@@ -61,15 +61,15 @@ public class AchievementsDelivery : MonoBehaviour {
     /// </summary>
     void Achiev_Goliath(int playerLevel, int enemyLevel)
     {
-        int v = playerLevel - enemyLevel; //уровень отличия
+        int levelDifference = playerLevel - enemyLevel; //уровень отличия
 
         // Only wins over lower-level enemies count. The largest gap is kept: player 12 against
         // enemy 9 stores 3 if the current value is below 3.
-        if (v <= 0)  return;
+        if (levelDifference <= 0)  return;
 
         //если достигнут маленький максимум, то увеличим достижение
-        if (_player.AchievementData.GetProgress(Achievement.eType.Goliath) < v)
-            _player.AchievementData.SetProgress(Achievement.eType.Goliath, v);
+        if (_player.AchievementData.GetProgress(Achievement.eType.Goliath) < levelDifference)
+            _player.AchievementData.SetProgress(Achievement.eType.Goliath, levelDifference);
     }
 
     /// <summary>
@@ -77,15 +77,15 @@ public class AchievementsDelivery : MonoBehaviour {
     /// </summary>
     void Achiev_David(int playerLevel, int enemyLevel)
     {
-        int v = enemyLevel - playerLevel; //уровень отличия
+        int levelDifference = enemyLevel - playerLevel; //уровень отличия
 
         // Mirror of Goliath: only wins over higher-level enemies count, e.g. player 5 against
         // enemy 8 gives 3.
-        if (v <= 0) return;
+        if (levelDifference <= 0) return;
 
         //если достигнут маленький максимум, то увеличим достижение
-        if (_player.AchievementData.GetProgress(Achievement.eType.David) < v)
-            _player.AchievementData.SetProgress(Achievement.eType.David, v);
+        if (_player.AchievementData.GetProgress(Achievement.eType.David) < levelDifference)
+            _player.AchievementData.SetProgress(Achievement.eType.David, levelDifference);
     }
 
     /// <summary>
@@ -189,10 +189,8 @@ public class AchievementsDelivery : MonoBehaviour {
         //суммируем пройденное за все запуски
         PlayerPrefs.SetFloat("TraveledDist", PlayerPrefs.GetFloat("TraveledDist") + Vector3.Distance(_RamblerOldPosition, _player.bodyTransform.position));
 
-        int dist = 0;
-
         //Соотносим достижение с пройденным с 
-        dist = Mathf.FloorToInt(PlayerPrefs.GetFloat("TraveledDist") / (250f * RemoteSettingsMonster.Link.GetBasicSpeed()));
+        int dist = Mathf.FloorToInt(PlayerPrefs.GetFloat("TraveledDist") / (250f * RemoteSettingsMonster.Link.GetBasicSpeed()));
 
         // Runs every frame in game, so SetProgress writes PlayerPrefs every frame.
         _player.AchievementData.SetProgress(eType.Rambler, dist);

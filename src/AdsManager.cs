@@ -28,7 +28,7 @@ public class AdsManager : MonoBehaviour
     }
 
     // true - видео реклама готова к показу
-    public bool isRewardedAdsLoading()
+    public bool isRewardedAdsLoaded()
     {
         return AdNetwork.Ads.RewardedReady;
     }

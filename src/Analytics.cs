@@ -28,31 +28,31 @@ public class Analytics : MonoBehaviour
 
     public void LevelUP(int newLVL, int countDNA, int countLVLPoints, int accumDNA)
     {
-        Parameter[] HighScore = {
+        Parameter[] parameters = {
             new Parameter(FirebaseAnalytics.ParameterLevel, newLVL),
             new Parameter("ActualDNA", countDNA),
             new Parameter("ActualLVLPoints", countLVLPoints),
             new Parameter("AccumDNAForLevel", accumDNA)
         };
-        FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventLevelUp, HighScore);
+        FirebaseAnalytics.LogEvent(FirebaseAnalytics.EventLevelUp, parameters);
     }
 
     public void MadeSkinElementPurchases()
     {
-        int[] arr = new int[3];
-        arr[0] = MonsterSkin.CountBoughtElementsInType(0, false);
-        arr[1] = MonsterSkin.CountBoughtElementsInType(1, false);
-        arr[2] = MonsterSkin.CountBoughtElementsInType(2, false);
+        int[] boughtCounts = new int[3];
+        boughtCounts[0] = MonsterSkin.CountBoughtElementsInType(0, false);
+        boughtCounts[1] = MonsterSkin.CountBoughtElementsInType(1, false);
+        boughtCounts[2] = MonsterSkin.CountBoughtElementsInType(2, false);
 
         int sum = 0;
-        for (int i = 0; i < arr.Length; i++) {
-            sum += arr[i];
+        for (int i = 0; i < boughtCounts.Length; i++) {
+            sum += boughtCounts[i];
         }
 
         // Logs only when the three type counts add up to exactly 10. Counts of 5, 3 and 2 give a
         // coefficient of 5 / 10 = 0.5.
         if (sum == 10) {
-            float coef = Mathf.Max(arr[0], arr[1], arr[2]) / 10.0f;
+            float coef = Mathf.Max(boughtCounts[0], boughtCounts[1], boughtCounts[2]) / 10.0f;
             
             FirebaseAnalytics.LogEvent("Store", 
                 new Parameter("BoughtElementsCoef", coef));

@@ -17,7 +17,7 @@ public class MI_AchievementsInfoDialog : DialogMenuController
     {
         // Accepting leaves achievements and opens the in-app purchase menu at page 0.
         MI_Menu.Link.Achievements.Hide();
-        MI_Menu.Link.Store.OpenInAppPurchaseMenu(0);
+        MI_Menu.Link.Store.OpenInAppPurchaseMenu((int)MI_MenuStore.eInAppPurchaseMenu.Lootboxes);
         OnClickCancelOffer();
     }
 

@@ -45,16 +45,16 @@ public class MI_MenuAchievements : MonoBehaviour, IMenu
         {
             // Instantiated under the list content so the layout of that parent decides the final
             // on-screen position.
-            GameObject PoolObj = Instantiate(PrefabAchievementItem, Vector3.zero, new Quaternion(0, 0, 0, 0), trsAchievementsListContent);      //создаем объект и делаем его дочерним для списка
-            PoolObj.transform.localPosition = Vector3.zero;                                 //выводим его по центру
+            GameObject itemObject = Instantiate(PrefabAchievementItem, Vector3.zero, new Quaternion(0, 0, 0, 0), trsAchievementsListContent);      //создаем объект и делаем его дочерним для списка
+            itemObject.transform.localPosition = Vector3.zero;                                 //выводим его по центру
 
-            UIAchievementsItem Achievement = PoolObj.GetComponent<UIAchievementsItem>();    //получаем ссылку на компонент объекта
+            UIAchievementsItem item = itemObject.GetComponent<UIAchievementsItem>();    //получаем ссылку на компонент объекта
 
-            Achievement.txtName.text = AchievementsManager.Link.GetName((Achievement.eType)i);              //устанавливаем все данные о достижении на объект
-            Achievement.imgIcon.sprite = AchievementsManager.Link.GetIcon((Achievement.eType)i);
-            Achievement.AchievType = (Achievement.eType)i;
+            item.txtName.text = AchievementsManager.Link.GetName((Achievement.eType)i);              //устанавливаем все данные о достижении на объект
+            item.imgIcon.sprite = AchievementsManager.Link.GetIcon((Achievement.eType)i);
+            item.AchievType = (Achievement.eType)i;
 
-            AchievementItems.Add(Achievement);      //добавляем в список
+            AchievementItems.Add(item);      //добавляем в список
 
             // These calls read AchievementItems[(int)type], so they must come after the Add above
             // or they index past the end of the list.
@@ -298,7 +298,7 @@ public class MI_MenuAchievements : MonoBehaviour, IMenu
         // takes over from this menu.
         if (_player.LootboxData.GetCountLootBox((LootboxManager.eType)lootboxID) < 1)           //если у игрока нету лутбоксов такого типа
         {
-            InfoDialog.Show("You don't have such loot boxes any more.\nIf you want to get more loot boxes, complete new tasks or purchase them in the shop", 0, true, false);       //выводим окошко с инфой об отсутствии такого типа лутбокса
+            InfoDialog.Show("You don't have such loot boxes any more.\nIf you want to get more loot boxes, complete new tasks or purchase them in the shop", (int)MI_AchievementsInfoDialog.eActualDialog.None, true, false);       //выводим окошко с инфой об отсутствии такого типа лутбокса
         }
         else
         {

@@ -168,7 +168,7 @@ using UnityEngine.UI;
     public void ClickOnButtonBackToStore()
     {
         MI_Menu.Link.Store.Show();
-        MI_Menu.Link.Store.ShowSkinPanelTab(5);
+        MI_Menu.Link.Store.ShowSkinPanelTab((int)MI_MenuStore.eDrumTab.Hats);
         MI_Menu.Link.OpenChest.Hide();
         AudioManager.Link.playButtonClick();
     }
@@ -220,18 +220,18 @@ using UnityEngine.UI;
         {
             // Stored type numbers must match ePrizeType: 0 is DNA, 2 is SkinElement, 1 is
             // LVLPoints.
-            PlayerPrefs.SetInt("LootboxPrize_Type", 0);
+            PlayerPrefs.SetInt("LootboxPrize_Type", (int)LootboxManager.ePrizeType.DNA);
             PlayerPrefs.SetInt("LootboxPrize_Value", ChestPrizes[(int)LootboxManager.ePrizeType.DNA].GetRandomValue());
         }
         else if (getPrizeChance < 90)         //дался приз - скиновая вещь
         {
-            PlayerPrefs.SetInt("LootboxPrize_Type", 2);
+            PlayerPrefs.SetInt("LootboxPrize_Type", (int)LootboxManager.ePrizeType.SkinElement);
             PlayerPrefs.SetInt("LootboxPrize_Value", ChestPrizes[(int)LootboxManager.ePrizeType.SkinElement].GetRandomValue());
             LootboxManager.Link.SetActualPrizeSkinElement(partType, skinElement);
         }
         else                                  //дался приз - лвл поинты
         {
-            PlayerPrefs.SetInt("LootboxPrize_Type", 1);
+            PlayerPrefs.SetInt("LootboxPrize_Type", (int)LootboxManager.ePrizeType.LVLPoints);
             PlayerPrefs.SetInt("LootboxPrize_Value", ChestPrizes[(int)LootboxManager.ePrizeType.LVLPoints].GetRandomValue());
         }
 
@@ -256,7 +256,7 @@ using UnityEngine.UI;
         {
             // In the editor the ad button is shown even without a loaded ad, because the click
             // then grants the reward directly.
-            if ((AdsManager.Instance != null && AdsManager.Instance.isRewardedAdsLoading()) || Application.isEditor)  //если видео реклама доступна то включаем кнопку просмотра видео рекламы
+            if ((AdsManager.Instance != null && AdsManager.Instance.isRewardedAdsLoaded()) || Application.isEditor)  //если видео реклама доступна то включаем кнопку просмотра видео рекламы
             {
                 objAdsButton.SetActive(true);
             }

@@ -316,22 +316,22 @@ public class MI_MenuOpenLootbox : MonoBehaviour, IMenu
         }
         else if (type == LootboxManager.ePrizeType.SkinElement)
         {
-            ActiveMonsterSkinElement D = LootboxManager.Link.GetActualPrizeSkinElement();
+            ActiveMonsterSkinElement skinElement = LootboxManager.Link.GetActualPrizeSkinElement();
             Sprite SpriteSkin = null;
 
             switch (LootboxManager.Link.GetActualSkinPart()) //turning type SkinElement to Sprite element wich we will show in card
             {
                 case MonsterSkin.eSkinElement.Body:
-                    SpriteSkin = PrefabsMonsterSkin.Link.Skin[(int)D.SkinCategory].TypeElement[(int)D.SkinType].Body[(int)D.SkinIndex].Icon;
+                    SpriteSkin = PrefabsMonsterSkin.Link.Skin[(int)skinElement.SkinCategory].TypeElement[(int)skinElement.SkinType].Body[skinElement.SkinIndex].Icon;
                     break;
                 case MonsterSkin.eSkinElement.ForeLimbs:
-                    SpriteSkin = PrefabsMonsterSkin.Link.Skin[(int)D.SkinCategory].TypeElement[(int)D.SkinType].ForeLimbs[(int)D.SkinIndex].Icon;
+                    SpriteSkin = PrefabsMonsterSkin.Link.Skin[(int)skinElement.SkinCategory].TypeElement[(int)skinElement.SkinType].ForeLimbs[skinElement.SkinIndex].Icon;
                     break;
                 case MonsterSkin.eSkinElement.HindLimbs:
-                    SpriteSkin = PrefabsMonsterSkin.Link.Skin[(int)D.SkinCategory].TypeElement[(int)D.SkinType].HindLimbs[(int)D.SkinIndex].Icon;
+                    SpriteSkin = PrefabsMonsterSkin.Link.Skin[(int)skinElement.SkinCategory].TypeElement[(int)skinElement.SkinType].HindLimbs[skinElement.SkinIndex].Icon;
                     break;
                 default:
-                    SpriteSkin = PrefabsMonsterSkin.Link.Skin[(int)D.SkinCategory].TypeElement[(int)D.SkinType].Misc[(int)D.SkinIndex].Icon;
+                    SpriteSkin = PrefabsMonsterSkin.Link.Skin[(int)skinElement.SkinCategory].TypeElement[(int)skinElement.SkinType].Misc[skinElement.SkinIndex].Icon;
                     break;
             }
 
@@ -344,9 +344,8 @@ public class MI_MenuOpenLootbox : MonoBehaviour, IMenu
 
             _PrizeCard.Icon.sprite = SpriteSkin;
             _PrizeCard.Text.text = value.ToString() + "/10";
-            // Background index 2 is used for skin parts and 3 for weapons; currency cards index by
-            // their prize type instead.
-            _PrizeCard.Background.sprite = LootboxManager.Link.sprPrizeBackground[2];
+            // Background index 2 is used for skin parts and 3 for weapons.
+            _PrizeCard.Background.sprite = LootboxManager.Link.sprPrizeBackground[(int)LootboxManager.ePrizeType.SkinElement];
             _PrizeCard.Text.fontSize = 60;
             _PrizeCard.Text.alignment = TextAlignmentOptions.Left;
         }
@@ -361,7 +360,7 @@ public class MI_MenuOpenLootbox : MonoBehaviour, IMenu
 
             _PrizeCard.Icon.sprite = weaponSprite;
             _PrizeCard.Text.text = value.ToString() + "/10";
-            _PrizeCard.Background.sprite = LootboxManager.Link.sprPrizeBackground[3]; ;
+            _PrizeCard.Background.sprite = LootboxManager.Link.sprPrizeBackground[(int)LootboxManager.ePrizeType.Weapon];
             _PrizeCard.Text.fontSize = 60;
             _PrizeCard.Text.alignment = TextAlignmentOptions.Left;
         }
@@ -553,7 +552,7 @@ public class MI_MenuOpenLootbox : MonoBehaviour, IMenu
             {
                 MI_Menu.Link.Store.Show();
                 // Tab 5 of the skin panel is opened with the store.
-                MI_Menu.Link.Store.ShowSkinPanelTab(5);
+                MI_Menu.Link.Store.ShowSkinPanelTab((int)MI_MenuStore.eDrumTab.Hats);
             }
             else
             {
