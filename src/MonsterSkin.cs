@@ -337,21 +337,19 @@ public class MonsterSkin
     /// </summary>
     public float GetActualTotalValue(int type)
     {
-        Player monster;
+        Player player;
         if (_monster is Player)
         {
-            monster = (Player) _monster;
+            player = (Player) _monster;
         }
         else
         {
             return -1;
         }
 
-        float currentValue;
-        float skinvalue = monster.ImproveParam.GetImproveValue((ImproveParams.ImproveParamTypes) type);
-        float basicvalue = monster.ImproveParam.GetBasicValueForImprove((ImproveParams.ImproveParamTypes) type);
-        currentValue = skinvalue + basicvalue;
-        return currentValue;
+        float improveValue = player.ImproveParam.GetImproveValue((ImproveParams.ImproveParamTypes) type);
+        float basicValue = player.ImproveParam.GetBasicValueForImprove((ImproveParams.ImproveParamTypes) type);
+        return improveValue + basicValue;
     }
 
     //Skin Utils
@@ -370,24 +368,24 @@ public class MonsterSkin
 
         if (_monster is Player)
         {
-            Player pls = (Player) _monster;
+            Player player = (Player) _monster;
 
             // A discount multiplier of 0.25 on a cost of 100 gives RoundToInt(100 - 25) = 75. A
             // multiplier of 1 makes the part free.
-            float discountMul = pls.LootboxData.GetSkinElementDiscountMul(skinElement.PartType,
+            float discountMul = player.LootboxData.GetSkinElementDiscountMul(skinElement.PartType,
                 new ActiveMonsterSkinElement(skinElement.Category, skinElement.Type, skinElement.Identifier));
             int cost = Mathf.RoundToInt(skinElement.CostDNA - skinElement.CostDNA * discountMul);
 
             // With too little currency the purchase is dropped without a message, and no event
             // fires.
-            if (pls.PlayerData.GetPlayerDNA() < cost)
+            if (player.PlayerData.GetPlayerDNA() < cost)
             {
                 return;
             }
 
             // Currency is taken before the part is granted, and the bought event fires only after
             // both.
-            pls.PlayerData.AddPlayerDNA(-cost);
+            player.PlayerData.AddPlayerDNA(-cost);
 
             GiveSkinElement(skinElement);
 
@@ -524,7 +522,7 @@ public class MonsterSkin
     /// </summary>
     public void GiveSkinElement(MonsterSkinElement skinElement)
     {
-        Player pls = (Player) _monster;
+        Player player = (Player) _monster;
 
         skinElement.Status = MonsterSkinElement.eElementStatus.Bought;
 
@@ -534,11 +532,11 @@ public class MonsterSkin
         ActiveSkinElement[(int) skinElement.PartType].SkinType = skinElement.Type;
         ActiveSkinElement[(int) skinElement.PartType].SkinIndex = skinElement.Identifier;
 
-        pls.PlayerData.SaveSkinElement(skinElement);
+        player.PlayerData.SaveSkinElement(skinElement);
 
         // UpdateSkin() with no argument reapplies the worn parts. A preview left in
         // TryOnSkinElement is not shown, but it is not erased either.
-        pls.Skin.UpdateSkin();
+        player.Skin.UpdateSkin();
     }
 
     /// <summary>
@@ -764,16 +762,16 @@ public class MonsterSkin
         }
 
         MonsterSkin.eSkinElement element;
-        ActiveMonsterSkinElement element1;
+        ActiveMonsterSkinElement formPart;
         do
         {
             int index = indices[UnityEngine.Random.Range(0, indices.Count)];
             element = (MonsterSkin.eSkinElement) index;
-            element1 = EnemyForms.Link.GetRandomFormPart(element, MI_Menu.Link.player.GetPlayerLevel(), true);
+            formPart = EnemyForms.Link.GetRandomFormPart(element, MI_Menu.Link.player.GetPlayerLevel(), true);
             indices.Remove(index);
-        } while (indices.Count > 0 && element1 == null);
+        } while (indices.Count > 0 && formPart == null);
 
-        skin.element = element1;
+        skin.element = formPart;
         skin.partType = element;
 
         return skin;

@@ -147,16 +147,16 @@ public class Player : Monster
 
     private int GeneratePlayerLevel()
     {
-        int tmpLevel = 0;
+        int level = 0;
         // Counts up until the next level needs more experience than the player has. Level 0 needs
         // 0, so the result is at least 1. If the multiplier makes the requirement stop growing,
         // this loop never ends.
-        while (PlayerData.GetPlayerExp() >= GetNeedExpForLevel(tmpLevel))
+        while (PlayerData.GetPlayerExp() >= GetNeedExpForLevel(level))
         {
-            tmpLevel++;
+            level++;
         }
 
-        return tmpLevel;
+        return level;
     }
 
     /// <summary>

@@ -45,11 +45,11 @@ public class PlayerQuest : WorldObjectSpawner {
 		// four entries for stages one to four.
 		if(PlayerPrefs.GetInt("QuestStage") > 0) {
 			Vector3 playerPos = _player.bodyTransform.position;
-			Vector3 dirToWorm = (PoolQuestPlatforms[PlayerPrefs.GetInt("QuestStage") - 1].transform.position - playerPos).normalized;
+			Vector3 dirToPlatform = (PoolQuestPlatforms[PlayerPrefs.GetInt("QuestStage") - 1].transform.position - playerPos).normalized;
 			// Atan2 gives the angle from +X toward +Z; it is negated because Unity's Y rotation
 			// turns the other way. A direction of (0,0,1) gives -90 before normalizing.
-			float angleOfWorm = Helper.NormalizeAngle((Mathf.Atan2(dirToWorm.z, dirToWorm.x) * 180 / Mathf.PI) * (-1));
-			PlayerArrow.transform.eulerAngles = new Vector3(0, angleOfWorm, 0);
+			float angleToPlatform = Helper.NormalizeAngle((Mathf.Atan2(dirToPlatform.z, dirToPlatform.x) * 180 / Mathf.PI) * (-1));
+			PlayerArrow.transform.eulerAngles = new Vector3(0, angleToPlatform, 0);
 			PlayerArrow.transform.position = playerPos;
 		}
 	}

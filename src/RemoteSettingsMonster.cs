@@ -83,13 +83,13 @@ public class RemoteSettingsMonster : MonoBehaviour {
 	private void FillSkinParam(string stringData, MonsterSkin.eSkinElement typeElement) {
 		// Which stat is written is chosen by a substring of the key name, so a key must contain
 		// exactly one of Damage, Health, Speed or Cost.
-		int[] arr = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(stringData));
+		int[] values = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(stringData));
 
 		int iCategory = 0;
 		int iType = 0;
 		int iElement = 0;
 
-		for(int i = 0; i < arr.Length; i++) {
+		for(int i = 0; i < values.Length; i++) {
 			// Extra values beyond the total slot count are ignored.
 			if(i >= GameConstants.FORM_COUNT_CATEGORIES * GameConstants.FORM_COUNT_ELEMENTS_IN_TYPE * GameConstants.FORM_COUNT_TYPES_IN_CATEGORY) {
 				break;
@@ -97,43 +97,43 @@ public class RemoteSettingsMonster : MonoBehaviour {
 
 			if(typeElement == MonsterSkin.eSkinElement.ForeLimbs) {
 				if(stringData.Contains("Damage")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].ForeLimbs[iElement].DamageImpact = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].ForeLimbs[iElement].DamageImpact = values[i];
 				} else if(stringData.Contains("Health")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].ForeLimbs[iElement].MaxHealthImpact = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].ForeLimbs[iElement].MaxHealthImpact = values[i];
 				} else if(stringData.Contains("Speed")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].ForeLimbs[iElement].SpeedImpact = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].ForeLimbs[iElement].SpeedImpact = values[i];
 				} else if(stringData.Contains("Cost")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].ForeLimbs[iElement].CostDNA = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].ForeLimbs[iElement].CostDNA = values[i];
 				}
 			}
 
 			if(typeElement == MonsterSkin.eSkinElement.Body) {
 				if(stringData.Contains("Damage")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].Body[iElement].DamageImpact = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].Body[iElement].DamageImpact = values[i];
 				} else if(stringData.Contains("Health")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].Body[iElement].MaxHealthImpact = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].Body[iElement].MaxHealthImpact = values[i];
 				} else if(stringData.Contains("Speed")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].Body[iElement].SpeedImpact = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].Body[iElement].SpeedImpact = values[i];
 				} else if(stringData.Contains("Cost")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].Body[iElement].CostDNA = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].Body[iElement].CostDNA = values[i];
 				}
 			}
 
 			if(typeElement == MonsterSkin.eSkinElement.HindLimbs) {
 				if(stringData.Contains("Damage")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].HindLimbs[iElement].DamageImpact = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].HindLimbs[iElement].DamageImpact = values[i];
 				} else if(stringData.Contains("Health")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].HindLimbs[iElement].MaxHealthImpact = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].HindLimbs[iElement].MaxHealthImpact = values[i];
 				} else if(stringData.Contains("Speed")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].HindLimbs[iElement].SpeedImpact = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].HindLimbs[iElement].SpeedImpact = values[i];
 				} else if(stringData.Contains("Cost")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].HindLimbs[iElement].CostDNA = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].HindLimbs[iElement].CostDNA = values[i];
 				}
 			}
 
 			if(typeElement == MonsterSkin.eSkinElement.Misc) {
 				if(stringData.Contains("Cost")) {
-					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].Misc[iElement].CostDNA = arr[i];
+					PrefabsMonsterSkin.Link.Skin[iCategory].TypeElement[iType].Misc[iElement].CostDNA = values[i];
 				}
 			}
 

@@ -46,35 +46,35 @@ namespace Weapons
 
 				// Keys use the enum name for index t, so index 0 reads "Gloves_Damage". Guns must
 				// be ordered like eType. Value j applies to mesh j; values past the last mesh are ignored.
-				float[] tmpF = Helper.ReadDataFromStringToFloat(RemoteSettings.GetString(((eType)t) + "_Damage"));
-				for (int j = 0; j < tmpF.Length && j < Guns[t].Params.Length; j++)
+				float[] damages = Helper.ReadDataFromStringToFloat(RemoteSettings.GetString(((eType)t) + "_Damage"));
+				for (int j = 0; j < damages.Length && j < Guns[t].Params.Length; j++)
 				{
-					Guns[t].Params[j].Damage = tmpF[j];
+					Guns[t].Params[j].Damage = damages[j];
 				}
 
 				Debug.Log(((eType)t) + RemoteSettings.GetString(((eType)t) + "_Cost"));
-				int[] tmpI = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_Cost"));
-				for (int j = 0; j < tmpI.Length && j < Guns[t].Params.Length; j++)
+				int[] values = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_Cost"));
+				for (int j = 0; j < values.Length && j < Guns[t].Params.Length; j++)
 				{
-					Guns[t].Params[j].Cost = tmpI[j];
+					Guns[t].Params[j].Cost = values[j];
 				}
 
-				tmpI = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_ImpactOnMaxHealth"));
-				for (int j = 0; j < tmpI.Length && j < Guns[t].Params.Length; j++)
+				values = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_ImpactOnMaxHealth"));
+				for (int j = 0; j < values.Length && j < Guns[t].Params.Length; j++)
 				{
-					Guns[t].Params[j].ImpactOnMaxHealth = tmpI[j];
+					Guns[t].Params[j].ImpactOnMaxHealth = values[j];
 				}
 
-				tmpI = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_ImpactOnSpeed"));
-				for (int j = 0; j < tmpI.Length && j < Guns[t].Params.Length; j++)
+				values = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_ImpactOnSpeed"));
+				for (int j = 0; j < values.Length && j < Guns[t].Params.Length; j++)
 				{
-					Guns[t].Params[j].ImpactOnSpeed = tmpI[j];
+					Guns[t].Params[j].ImpactOnSpeed = values[j];
 				}
 
-				tmpI = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_ImpactOnDamage"));
-				for (int j = 0; j < tmpI.Length && j < Guns[t].Params.Length; j++)
+				values = Helper.ReadDataFromStringToInt(RemoteSettings.GetString(((eType)t) + "_ImpactOnDamage"));
+				for (int j = 0; j < values.Length && j < Guns[t].Params.Length; j++)
 				{
-					Guns[t].Params[j].ImpactOnDamage = tmpI[j];
+					Guns[t].Params[j].ImpactOnDamage = values[j];
 				}
 			}
 
@@ -96,11 +96,9 @@ namespace Weapons
 
 		public static WeaponType GenerateRandomWeapon()
 		{
-			WeaponType ret = null;
 			// Requires EnemyWeapons.Link and MI_Menu.Link with a player to be set. The choice
 			// depends on the player's level.
-			ret = EnemyWeapons.Link.GetRandomWeapon(MI_Menu.Link.player.Level, true);
-			return ret;
+			return EnemyWeapons.Link.GetRandomWeapon(MI_Menu.Link.player.Level, true);
 		}
 	}
 }
