@@ -82,22 +82,22 @@ public class Food : WorldObjectSpawner, IGoalObject {
                 AddsHP = (int)(player.GetHealth() * RemoteSettingHelper.Link.GetPercentHPperFood() / 100f + RemoteSettingHelper.Link.GetStaticHPperFood());
 
                 // Either the buff or the ability alone gives 2; both together give 4.
-                int dnaplus = 1;
+                int dnaMultiplier = 1;
 
                 if(player.Buffs.IsBuffActive(Buffs.eType.DoubleDNA))
                 {
-                    dnaplus = 2;
+                    dnaMultiplier = 2;
                 }
 
                 if(player.Abilities.IsNowUsedAbility(Abilities.eType.Double_DNA))
                 {
-                    if (dnaplus > 1)
+                    if (dnaMultiplier > 1)
                     {
-                        dnaplus += 2;
+                        dnaMultiplier += 2;
                     }
                     else
                     {
-                        dnaplus = 2;
+                        dnaMultiplier = 2;
                     }
                 }
 
@@ -105,29 +105,29 @@ public class Food : WorldObjectSpawner, IGoalObject {
                 // the round counters and notify the interface.
                 if (GameMode.Link.GetGameMode() == GameMode.eGameMode.Normal)
                 {
-                    player.PlayerData.AddPlayerDNA(AddsDNA * (dnaplus));
+                    player.PlayerData.AddPlayerDNA(AddsDNA * (dnaMultiplier));
 
-                    PlayerPrefs.SetInt("Data_GotDNAperRound", PlayerPrefs.GetInt("Data_GotDNAperRound") + AddsDNA * (dnaplus));
-                    PlayerPrefs.SetInt("Data_AccumDNAforLevel", PlayerPrefs.GetInt("Data_AccumDNAforLevel") + AddsDNA * (dnaplus));
+                    PlayerPrefs.SetInt("Data_GotDNAperRound", PlayerPrefs.GetInt("Data_GotDNAperRound") + AddsDNA * (dnaMultiplier));
+                    PlayerPrefs.SetInt("Data_AccumDNAforLevel", PlayerPrefs.GetInt("Data_AccumDNAforLevel") + AddsDNA * (dnaMultiplier));
                 }
                 else if(GameMode.Link.GetGameMode() == GameMode.eGameMode.Scavenger)
                 {
-                    int mplus = 1;
+                    int dnaDivisor = 1;
                     if(FoodType == FoodManager.fType.MonsterRemains)
                     {
-                        mplus = 2;
+                        dnaDivisor = 2;
                     }
 
                     // Remains give half, multiplied before the integer divide, so AddsDNA 3 at x1
                     // gives 1.
-                    PlayerPrefs.SetInt("Data_GotDNAperRound", PlayerPrefs.GetInt("Data_GotDNAperRound") + (AddsDNA * dnaplus / mplus));
-                    PlayerPrefs.SetInt("Data_AccumDNAforLevel", PlayerPrefs.GetInt("Data_AccumDNAforLevel") + (AddsDNA * dnaplus / mplus));
+                    PlayerPrefs.SetInt("Data_GotDNAperRound", PlayerPrefs.GetInt("Data_GotDNAperRound") + (AddsDNA * dnaMultiplier / dnaDivisor));
+                    PlayerPrefs.SetInt("Data_AccumDNAforLevel", PlayerPrefs.GetInt("Data_AccumDNAforLevel") + (AddsDNA * dnaMultiplier / dnaDivisor));
                     GameInterfaceDelegates.OnDNAUpdated();
                 }
                 else
                 {
-                    PlayerPrefs.SetInt("Data_GotDNAperRound", PlayerPrefs.GetInt("Data_GotDNAperRound") + AddsDNA * (dnaplus));
-                    PlayerPrefs.SetInt("Data_AccumDNAforLevel", PlayerPrefs.GetInt("Data_AccumDNAforLevel") + AddsDNA * (dnaplus));
+                    PlayerPrefs.SetInt("Data_GotDNAperRound", PlayerPrefs.GetInt("Data_GotDNAperRound") + AddsDNA * (dnaMultiplier));
+                    PlayerPrefs.SetInt("Data_AccumDNAforLevel", PlayerPrefs.GetInt("Data_AccumDNAforLevel") + AddsDNA * (dnaMultiplier));
                     GameInterfaceDelegates.OnDNAUpdated();
                 }
 
@@ -139,7 +139,7 @@ public class Food : WorldObjectSpawner, IGoalObject {
                     GameModeManager.Link.OnPlayerWin("You win! You get " + PlayerPrefs.GetInt("Data_GotDNAperRound")*2 + " DNA");
                 }
 
-                player.AddHealth((int)(AddsHP));
+                player.AddHealth(AddsHP);
 
                 AudioManager.Link.playEatSound();
 

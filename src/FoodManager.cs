@@ -182,8 +182,8 @@ public class FoodManager : MonoBehaviour
 
 	internal void SpawnCemeteryFood(TrapDebuffDamage cemetery)
 	{
-		var poolFood = GetCemeteryFood();
-		foreach (var food in poolFood)
+		var cemeteryFood = GetCemeteryFood();
+		foreach (var food in cemeteryFood)
 		{
 			if(food.activeSelf) continue;
 			// Stops once this zone holds its quota, counting food already in the zone.

@@ -104,12 +104,12 @@ public class TrapBuffRock : WorldObjectSpawner, ITrap, IGoalObject {
 	private void GiveBuff(Player player) {
 		int id = 0;
 		// Values 0 to 99 fall into five equal 20 percent bands, one per buff id 0 to 4.
-		int buffToGive = Random.Range(0, 100);
-		if(buffToGive < 20) id = 0;
-		else if(buffToGive < 40) id = 1;
-		else if(buffToGive < 60) id = 2;
-		else if(buffToGive < 80) id = 3;
-		else if(buffToGive < 100) id = 4;
+		int roll = Random.Range(0, 100);
+		if(roll < 20) id = (int)Buffs.eType.DoubleDNA;
+		else if(roll < 40) id = (int)Buffs.eType.Acceleration;
+		else if(roll < 60) id = (int)Buffs.eType.Regeneration;
+		else if(roll < 80) id = (int)Buffs.eType.DoubleDamage;
+		else if(roll < 100) id = (int)Buffs.eType.Shield;
 
 		player.Buffs.ActivateBuff(id, -1);
 

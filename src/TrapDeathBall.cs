@@ -45,16 +45,16 @@ public class TrapDeathBall : WorldObjectSpawner, ITrap, IDamageReason  {
 			}
 		}
 		if(coll.gameObject.tag == "Slider") {
-			Slider monster = coll.gameObject.GetComponent<Slider>();
-			monster.OnDeath();
+			Slider slider = coll.gameObject.GetComponent<Slider>();
+			slider.OnDeath();
 		}
 		if(coll.gameObject.tag == "Runner") {
-			Runner monster = coll.gameObject.GetComponent<Runner>();
-			monster.OnDeath();
+			Runner runner = coll.gameObject.GetComponent<Runner>();
+			runner.OnDeath();
 		}
 		if(coll.gameObject.tag == "Beetle") {
-			Beetle monster = coll.gameObject.GetComponent<Beetle>();
-			monster.OnDeath();
+			Beetle beetle = coll.gameObject.GetComponent<Beetle>();
+			beetle.OnDeath();
 		}
 	}
 

@@ -6,7 +6,7 @@ namespace Satellites {
 	/// once in range.
 	/// </summary>
 	public class AttackHandler {
-		private float ReloadTimer = 0f;
+		private float ReloadTimer;
 
 		public float AttackDamage = 10f;
 		public float AttackSpeed = 15f;
@@ -32,8 +32,8 @@ namespace Satellites {
 					Vector3 positionEnemy = new Vector3(attackedEnemy.GetPosition().x, attackedEnemy.GetPosition().y + 2, attackedEnemy.GetPosition().z);
 					Vector3 direction = Helper.GenerateDirectionFromPosition(_handler.GetTransform().position, positionEnemy);
 
-					float distance2VectorNormalized = Vector3.Distance(_handler.GetTransform().position, positionEnemy);
-					if (distance2VectorNormalized < 1.5f) {
+					float distance2Enemy = Vector3.Distance(_handler.GetTransform().position, positionEnemy);
+					if (distance2Enemy < 1.5f) {
 						Attack(attackedEnemy);
 					}
 
