@@ -44,11 +44,11 @@ public class GameConstants : MonoBehaviour
     /// <summary> When enmy is found, we know how far it will pursue </summary>
     public static float DistanceToEnemyPursuitEnemy_LevelCoef = 0.15f;
     /// <summary> Distance enemy spawn regarding player </summary>
-    public static int DistanceEnemySpawnКRegardingPlayer = 7;
+    public static int DistanceEnemySpawnRegardingPlayer = 7;
     
     public static int ExpForKillEnemy(int botLevel, int playerLevel)
     {
-        int result = 1;
+        int result;
 
         // Once the player is 5 or more levels above the bot, the reward is just botLevel.
         // Otherwise the formula is 2 * bot * (1 + (bot - player) / 10), truncated toward zero. Bot
@@ -57,8 +57,8 @@ public class GameConstants : MonoBehaviour
         if (playerLevel - botLevel >= 5) {   //Свыше 5 убийство убийство мобов не даёт прироста
             result = botLevel;
         } else {
-            float percent = botLevel - playerLevel;
-            result = (int)(2 * botLevel * (1 + (percent/10.0f)));
+            float levelDifference = botLevel - playerLevel;
+            result = (int)(2 * botLevel * (1 + (levelDifference/10.0f)));
         }
         
         return result;

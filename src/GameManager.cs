@@ -58,7 +58,7 @@ public class GameManager : MonoBehaviour
 
         Satellites.Handler satellite = FindObjectOfType<Satellites.Handler>();
         satellite.SetSatelliteType(satellite.GetSatelliteType());
-        satellite.SpawnUnderMonster();
+        satellite.SpawnAboveMonster();
 
         TrapsManager.Link.SpawnTraps();
 
@@ -88,7 +88,7 @@ public class GameManager : MonoBehaviour
         GameObject[] allPoints = GameObject.FindGameObjectsWithTag("SpawnPoint");
         foreach (GameObject point in allPoints)
         {
-            if (Vector3.Distance(point.transform.position, _player.GetPosition()) >= GameConstants.DistanceEnemySpawnКRegardingPlayer)
+            if (Vector3.Distance(point.transform.position, _player.GetPosition()) >= GameConstants.DistanceEnemySpawnRegardingPlayer)
             {
                 points.Add(point);
             }

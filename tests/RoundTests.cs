@@ -80,7 +80,7 @@ public class RoundTests
 
         Assert.Equal(GameConstants.GameMode_CountBot(Mode.Single), Bots.Length);
         Assert.All(Bots, b => Assert.Contains(b.GetPosition(), spawns));
-        Assert.All(Bots, b => Assert.True(Vector3.Distance(b.GetPosition(), p.GetPosition()) >= GameConstants.DistanceEnemySpawnКRegardingPlayer));
+        Assert.All(Bots, b => Assert.True(Vector3.Distance(b.GetPosition(), p.GetPosition()) >= GameConstants.DistanceEnemySpawnRegardingPlayer));
         Assert.All(Bots, b => Assert.Equal(b.GetMaxHealth(), b.GetHealth()));
 
         var food = FoodManager.Link.GetStandartFood();
@@ -379,7 +379,7 @@ public class RoundTests
         var sat = Object.FindObjectOfType<Satellites.Handler>();
         Frames(100);
         var side = At(p.GetPosition(), 4 * Mathf.Sin(150 * Mathf.Deg2Rad), 4 * Mathf.Cos(150 * Mathf.Deg2Rad));
-        side.y = Satellites.Handler.offsetUnderMonster;
+        side.y = Satellites.Handler.offsetAboveMonster;
         Assert.True(Vector3.Distance(side, sat.transform.position) < 0.2f);
 
         var bot = BotBesideSatellite();

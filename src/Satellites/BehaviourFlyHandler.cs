@@ -42,8 +42,8 @@ namespace Satellites {
 
 			// Рыбка делает круг вокруг монстра, атакует и возвращается обратно
 			Vector3 goalPosition = _handler.OwnerMonster.GetPosition();
-			// Kept offsetUnderMonster above the owner, as Handler.SpawnUnderMonster places it.
-			goalPosition.y += Handler.offsetUnderMonster;
+			// Kept offsetAboveMonster above the owner, as Handler.SpawnAboveMonster places it.
+			goalPosition.y += Handler.offsetAboveMonster;
 
 			Vector3 vectorForOffset = new Vector3();
 			// A fixed 150 degree angle at radius 4 puts the point about 2.0 units along X and -3.5

@@ -8,10 +8,10 @@ namespace Satellites {
 	public class Handler : MonoBehaviour, IStandartPhysics {
 
 		/// <summary>
-		/// The offset under monster. Used as 
+		/// The offset above monster. Used as 
 		/// gameObject.transform.position = monster.position + (Vector3.up * offset)
 		/// </summary>
-		public static float offsetUnderMonster = 6;
+		public static float offsetAboveMonster = 6;
 
 		/// <summary>
 		/// The satellite behaviour.
@@ -97,10 +97,8 @@ namespace Satellites {
 		/// <summary>
 		/// Spawns the satellite above the owner monster. 
 		/// </summary>
-		public void SpawnUnderMonster() {
-            // Despite its name, this places the companion offsetUnderMonster units above the
-            // owner.
-            gameObject.transform.position = new Vector3(OwnerMonster.GetPosition().x, OwnerMonster.GetPosition().y + offsetUnderMonster, OwnerMonster.GetPosition().z);
+		public void SpawnAboveMonster() {
+            gameObject.transform.position = new Vector3(OwnerMonster.GetPosition().x, OwnerMonster.GetPosition().y + offsetAboveMonster, OwnerMonster.GetPosition().z);
 		}
 
 		public void UpdateSkin(Satellites.eType satellite) {
